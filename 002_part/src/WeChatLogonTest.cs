@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using AutoPatchAPI;
 using Newtonsoft.Json;
 using UnityEngine.SceneManagement;
 

@@ -1,5 +1,4 @@
 using LitJson;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using System.IO;
 using UnityEngine.Networking;
 using Newtonsoft.Json;
-using UnityEngine.EventSystems;
 
 
 public class load_Svga : MonoBehaviour

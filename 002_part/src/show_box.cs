@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using LitJson;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
