@@ -774,6 +774,43 @@ public class load_show_sock : MonoBehaviour
 				mainstart.join_plan_info = true;
 			}
 			break;
+		case "M660":
+			mainstart.accpet_add.Add(text3);
+			break;
+		case "M665":
+		case "M668":
+			mainstart.send_box_reback.Add(text3);
+			break;
+		case "G5":
+			mainstart.accpet_diang_love.Add(text3);
+			break;
+		case "APPWXN":
+		{
+			string[] array_wx = text3.Split(',');
+			mainstart.wx_number = array_wx[0];
+			mainstart.wx_PIC_addres = array_wx[1];
+			mainstart.wx_bit = true;
+			break;
+		}
+		case "ROLERUN":
+			if (text3 == "200")
+			{
+				mainstart.run_role_data = true;
+			}
+			break;
+		case "BUYROLE":
+			if (text3 == "200")
+			{
+				mainstart.ag_role_data = true;
+				mainstart.f5_role = true;
+			}
+			break;
+		case "DUHUAN":
+			if (text3 == "200")
+			{
+				mainstart.f5_role = true;
+			}
+			break;
 		}
 	}
 
