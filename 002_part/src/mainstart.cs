@@ -33,7 +33,7 @@ public class mainstart
 
     /// <summary>
     /// 面板配置: the scene's canvases (Canvas_def names). The scene fills it; when it is empty the
-    /// scene's root objects named as in Canvas_def are taken.
+    /// scene's canvases named as in Canvas_def are taken.
     /// </summary>
     public static List<all_scenes_data> all_scenes_data = new List<all_scenes_data>();
 
