@@ -98,10 +98,10 @@ public class plane_iuc_pic : MonoBehaviour
     bool show_tt;
     void Update()
     {
-        if (show_tt == false)
+        if (show_tt == false && iuc_img_old.Count > 0)
         {
-            // The first card is started once on the first frame, because downloads may still be
-            // filling the pool before that.
+            // The first card is started once, on the first frame the downloads have put a card in
+            // the pool (they finish after Start).
             show_tt = true;
 
             add_gjo();
