@@ -215,7 +215,8 @@ namespace UnityEngine.Networking
                 var target = new Uri(u);
                 if (target.IsFile)
                 {
-                    string p = target.LocalPath;
+                    // "file:///" + an absolute path ("file:////tmp/x") names that path, as in Unity
+                    string p = target.IsUnc ? "/" + target.Host + Uri.UnescapeDataString(target.AbsolutePath) : target.LocalPath;
                     if (File.Exists(p)) { resultBody = File.ReadAllBytes(p); resultCode = 200; resultKind = Result.Success; }
                     else { resultKind = Result.ConnectionError; resultError = "Cannot connect to destination host"; }
                     return;
