@@ -13,8 +13,7 @@ public class AddressTests : SceneTest
         user_data.userid = 100001;
         mainstart.show_exp_app.AddRange(Enumerable.Range(0, 221).Select(i => "提示" + i));
         mainstart.user_send_addres_food = stored;
-        Obj("sock").AddComponent<load_show_sock>();
-        Until(() => server.Received.Any(r => r.Contains("|L1|")));
+        Room();
         var dialog = Obj("Panel_addres", Canvas("Canvas_my_address"));
         form = dialog.AddComponent<plan_write_addres>();
         form.buton_ok = Btn("ok", dialog);

@@ -18,8 +18,7 @@ public class BoxDialogTests : SceneTest
         {
             user_data.userid = 100001;
             mainstart.show_exp_app.AddRange(Enumerable.Range(0, 221).Select(i => "提示" + i));
-            Obj("sock").AddComponent<load_show_sock>();
-            Until(() => server.Received.Any(r => r.Contains("|L1|")));
+            Room();
             canvas = Canvas("Canvas_mybag_list");
         }
         mainstart.send_one_box_fire.Add(new get_box_info_send { dataidal = "11,12,13,14", number = 4, food_name = "黄金盲盒", food_pic = server.BaseUrl + "files/item1.png", type_int = 2 });

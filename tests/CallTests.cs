@@ -11,13 +11,12 @@ public class CallTests : SceneTest
     static Jump_date_all J => Jump_date_all.Instance_data;
 
     /// <summary>The room socket logged in, and the session and peer set as the app does before a call screen opens.</summary>
-    void Room(string session = "s1")
+    void CallRoom(string session = "s1")
     {
         user_data.userid = 1001;
         J.user_id_call = "1002";
         J.call_sock_sessionid = session;
-        Obj("sock").AddComponent<load_show_sock>();
-        Until(() => Sent("L1") > 0);
+        Room();
     }
 
     int Sent(string type, string part = "") => server.Received.FindAll(m => m.Contains("|" + type + "|") && m.Contains(part)).Count;
@@ -60,7 +59,7 @@ public class CallTests : SceneTest
     [Fact]
     public void VideoCallConnectsBothSidesShowsFramesFollowsMuteKeepsAliveAndEndsOnHangUp()
     {
-        Room();
+        CallRoom();
         var send = Open<SimpleCall_send>("send");
         Until(() => Sent("CALLVIDEO", "1001-1002|CALLVIDEO|s1") == 1);
         var accept = Open<SimpleCall_accept>("accept");
@@ -102,7 +101,7 @@ public class CallTests : SceneTest
     [Fact]
     public void ScreenSizedCallUnderFlag2CarriesNoMediaKeepsPlaceholderAndKeepsAliveEvery30s()
     {
-        Room();
+        CallRoom();
         mainstart.results = new Base_key { data = new Base_key_data { mainstart = "2" } };
         Application.platform = RuntimePlatform.Android;
         Screen.width = 1080;
@@ -132,7 +131,7 @@ public class CallTests : SceneTest
     [Fact]
     public void VideoOnElsewhereShowsLocalFramesTurnedByTheirRotationNotByPlatform()
     {
-        Room();
+        CallRoom();
         mainstart.results = new Base_key { data = new Base_key_data { mainstart = "1" } };
         mainstart.run_system_platform = 1;
         Screen.width = 1080;
@@ -153,7 +152,7 @@ public class CallTests : SceneTest
     [Fact]
     public void VoiceCallRingsUntilAcceptedThenSendsStatusKeepsAliveFollowsMuteAndEndsOnHangUp()
     {
-        Room();
+        CallRoom();
         Obj("calling").AddComponent<Calling_load>();
         EngineHost.Frame();
         Assert.True(Calling.Instance_Calling.audi_call.isPlaying);
@@ -200,7 +199,7 @@ public class CallTests : SceneTest
     [Fact]
     public void VideoCallFailuresAskForShutdown()
     {
-        Room();
+        CallRoom();
         Open<SimpleCall_accept>("accept");   // nobody listens on the session
         Until(() => J.shutdown_call);
         J.shutdown_call = false;

@@ -61,10 +61,10 @@ public class GamePieceTests : SceneTest
     }
 
     /// <summary>The room socket, logged in as user 1001, with its seat list in.</summary>
-    void Room()
+    void SeatedRoom()
     {
         user_data.userid = 1001;
-        Obj("sock").AddComponent<load_show_sock>();
+        Room();
         Until(() => mainstart.mac_disp_zuowei_list.Count > 0);
     }
 
@@ -73,7 +73,7 @@ public class GamePieceTests : SceneTest
     [Fact]
     public void BombOnPlanePartsSendsPlanfireWithPartKind()
     {
-        Room();
+        SeatedRoom();
         Ground();
         var plane = Plane(1002, "me_play", new Vector3(0f, 1f, 0f), new Vector3(0f, 1f, 0f), new Vector3(0f, 1f, 0f));
         mainstart.sound_clip_daodan = AudioClip.Create("daodan", 100, 1, 44100, false);
@@ -104,7 +104,7 @@ public class GamePieceTests : SceneTest
     {
         server.SetReply("A19", "[{\"weizi\":\"2\",\"userid\":\"1001\"},{\"weizi\":\"5\",\"userid\":\"1002\"},{\"weizi\":\"6\",\"userid\":\"1004\"}]");
         Jump_date_all.Instance_data.room_type = "84";
-        Room();
+        SeatedRoom();
         var role1 = Box("1002-r-1", new Vector3(-4f, 1f, 0f), null, "me_play");
         var role2 = Box("1004", new Vector3(4f, 1f, 0f), null, "you_play");
         Box("grass_patch", new Vector3(0f, 0f, -8f), null, "grass").transform.localScale = new Vector3(4f, 1f, 4f);

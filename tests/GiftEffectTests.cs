@@ -18,8 +18,7 @@ public class GiftEffectTests : SceneTest
                 new gift_value_date { id = 8, gift_effects = svga },
             }
         });
-        Obj("sock").AddComponent<load_show_sock>();
-        Until(() => server.Received.Exists(r => r.Contains("|L1|")));
+        Room();
         server.Push("1001", "GIFTMACCPET", "7");
         Until(() => mainstart.play_face_gift_temp.Count == 1);
         server.Push("1001", "GIFTMACCPET", "8");

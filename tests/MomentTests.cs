@@ -21,8 +21,7 @@ public class MomentTests : SceneTest
     GameObject View()
     {
         user_data.userid = 100001;
-        Obj("sock").AddComponent<load_show_sock>();
-        Until(() => server.Received.Any(r => r.Contains("|L1|")));
+        Room();
         my_data = Canvas("Canvas_my_data", false);
         list = Obj("list", Canvas("Canvas_monents_all"));
         var v = Obj("moment", list);

@@ -83,6 +83,13 @@ public abstract class SceneTest : IDisposable
 
     protected static Button Btn(string name, GameObject parent) => Ui<Button>(name, parent);
 
+    /// <summary>The room socket (load_show_sock), connected and logged in to the server stand-in.</summary>
+    protected void Room()
+    {
+        Obj("room").AddComponent<load_show_sock>();
+        Until(() => server.Received.Exists(r => r.Contains("|L1|")));
+    }
+
     /// <summary>Frames until done (socket and HTTP replies arrive in real time); fails the test on a time-out.</summary>
     protected static void Until(Func<bool> done, float seconds = 30f)
     {
