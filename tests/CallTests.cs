@@ -197,7 +197,7 @@ public class CallTests : SceneTest
     }
 
     [Fact]
-    public void VideoCallFailuresAskForShutdown()
+    public void CallFailuresAskForShutdown()
     {
         CallRoom();
         Open<SimpleCall_accept>("accept");   // nobody listens on the session
@@ -206,6 +206,16 @@ public class CallTests : SceneTest
         Open<SimpleCall_send>("send1");
         Until(() => Sent("CALLVIDEO") == 1);
         Open<SimpleCall_send>("send2"); // the session's address is taken
+        Until(() => J.shutdown_call);
+
+        J.call_sock_sessionid = "s2";
+        J.shutdown_call = false;
+        Obj("voice_accept").AddComponent<SoundCall_Accept>();   // nobody listens
+        Until(() => J.shutdown_call);
+        J.shutdown_call = false;
+        Obj("voice_send1").AddComponent<SoundCall_Send>();
+        Until(() => Sent("CALLSOUND") == 1);
+        Obj("voice_send2").AddComponent<SoundCall_Send>();   // the address is taken
         Until(() => J.shutdown_call);
     }
 }

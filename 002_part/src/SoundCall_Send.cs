@@ -115,7 +115,7 @@ public class SoundCall_Send : MonoBehaviour
 			Jump_date_all.Instance_data.shutdown_call = true;
 			Debug.LogError("sender failed to access the audio device");
 		}
-		else if (e.Type == CallEventType.ConnectionFailed)
+		else if (e.Type == CallEventType.ConnectionFailed || e.Type == CallEventType.ListeningFailed)
 		{
 
 		
