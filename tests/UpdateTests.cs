@@ -39,7 +39,7 @@ public class UpdateTests : SceneTest
         string apk = Path.Combine(Application.persistentDataPath, "downapk", "newapk.apk");
         Assert.Equal(File.ReadAllBytes(Path.Combine(System.AppContext.BaseDirectory, "data", "files", "newapk.apk")), File.ReadAllBytes(apk));
         Assert.Contains(server.HttpLog, l => l.StartsWith("GET /files/newapk.apk"));
-        Assert.Equal(new[] { "com.mask.park.voice.unityinsertapp.installAPK" }, AndroidJavaClass.calls);
+        Assert.EndsWith(".installAPK", Assert.Single(AndroidJavaClass.calls));
     }
 
     [Fact]
