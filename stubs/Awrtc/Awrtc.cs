@@ -21,8 +21,7 @@ namespace Byn.Awrtc
     /// <summary>ConfigurationFailed, ListeningFailed, ConnectionFailed: with the reason.</summary>
     public class ErrorEventArgs : CallEventArgs
     {
-        public string ErrorMessage { get; private set; }
-        public ErrorEventArgs(CallEventType type, string message) : base(type) { ErrorMessage = message; }
+        public ErrorEventArgs(CallEventType type, string message) : base(type) { }
     }
 
     /// <summary>A frame: ConnectionId.INVALID for the local camera, else the peer's connection.</summary>
@@ -30,7 +29,6 @@ namespace Byn.Awrtc
     {
         public ConnectionId ConnectionId { get; private set; }
         public IFrame Frame { get; private set; }
-        public bool IsRemote { get { return ConnectionId != ConnectionId.INVALID; } }
         public FrameUpdateEventArgs(ConnectionId id, IFrame frame) : base(CallEventType.FrameUpdate)
         {
             ConnectionId = id;
@@ -103,14 +101,8 @@ namespace Byn.Awrtc
 
     public class IceServer
     {
-        public List<string> Urls { get; private set; }
-        public string Username { get; private set; }
-        public string Credential { get; private set; }
         public IceServer(string url, string username = "", string credential = "")
         {
-            Urls = new List<string> { url };
-            Username = username;
-            Credential = credential;
         }
     }
 
@@ -149,9 +141,6 @@ namespace Byn.Awrtc
                 lock (Gate) { Listeners.Clear(); Live.Clear(); }
             };
         }
-
-        /// <summary>Calls created and not yet disposed (since the last EngineHost.Reset).</summary>
-        public static int LiveCount { get { lock (Gate) return Live.Count; } }
 
         readonly NetworkConfig netConfig;
         MediaConfig media;

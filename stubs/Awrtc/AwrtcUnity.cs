@@ -15,8 +15,6 @@ namespace Byn.Awrtc.Unity
         static readonly UnityCallFactory instance = new UnityCallFactory();
         public static UnityCallFactory Instance { get { return instance; } }
 
-        public LogLevel RequestedLogLevel { get; private set; } = LogLevel.Info;
-
         /// <summary>Nothing to load here: ready at once.</summary>
         public static void EnsureInit(Action onSuccessCallback, Action<string> onFailureCallback)
         {
@@ -30,7 +28,7 @@ namespace Byn.Awrtc.Unity
 
         public string GetDefaultVideoDevice() { return "camera0"; }
 
-        public void RequestLogLevel(LogLevel requestedLevel) { RequestedLogLevel = requestedLevel; }
+        public void RequestLogLevel(LogLevel requestedLevel) { }
     }
 
     public static class UnityMediaHelper

@@ -7,23 +7,16 @@ using System.Text;
 namespace UnityEngine
 {
     public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
 
     public class Texture : Object
     {
         internal int w, h;
         public virtual int width { get { return w; } set { w = value; } }
         public virtual int height { get { return h; } set { h = value; } }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     public sealed class Texture2D : Texture
     {
-        byte[] encoded;   // the PNG/JPEG bytes last loaded
-        byte[] raw;
         public TextureFormat format { get; private set; }
         public bool isReadable { get; private set; } = true;
 
@@ -36,26 +29,13 @@ namespace UnityEngine
         {
             int iw, ih;
             isReadable = !markNonReadable;
-            if (ReadImageSize(data, out iw, out ih)) { w = iw; h = ih; encoded = data; return true; }
-            w = 8; h = 8; encoded = null;
+            if (ReadImageSize(data, out iw, out ih)) { w = iw; h = ih; return true; }
+            w = 8; h = 8;
             return false;
         }
-        public void LoadRawTextureData(byte[] data) { raw = data; }
-        public byte[] GetRawTextureData() { return raw ?? new byte[w * h * 4]; }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { if (makeNoLongerReadable) isReadable = false; }
-        public bool Resize(int width, int height) { w = width; h = height; encoded = null; return true; }
-        public bool Reinitialize(int width, int height) { return Resize(width, height); }
-        public void SetPixel(int x, int y, Color c) { encoded = null; }
-        public void SetPixels(Color[] colors) { encoded = null; }
-        public Color GetPixel(int x, int y) { return Color.clear; }
-        public Color[] GetPixels() { return new Color[w * h]; }
-        public byte[] EncodeToPNG()
-        {
-            if (encoded != null && encoded.Length > 8 && encoded[0] == 0x89 && encoded[1] == 0x50) return (byte[])encoded.Clone();
-            return BlankPng(Math.Max(1, w), Math.Max(1, h));
-        }
 
         internal static bool ReadImageSize(byte[] d, out int width, out int height)
         {
@@ -130,13 +110,6 @@ namespace UnityEngine
         }
     }
 
-    public static class ImageConversion
-    {
-        public static bool LoadImage(Texture2D tex, byte[] data) { return tex.LoadImage(data); }
-        public static bool LoadImage(Texture2D tex, byte[] data, bool markNonReadable) { return tex.LoadImage(data, markNonReadable); }
-        public static byte[] EncodeToPNG(Texture2D tex) { return tex.EncodeToPNG(); }
-    }
-
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
@@ -159,13 +132,11 @@ namespace UnityEngine
         public int samples { get; private set; }
         public int channels { get; private set; }
         public int frequency { get; private set; }
-        public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
         AudioClip() { }
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
         }
-        public bool LoadAudioData() { return true; }
     }
 
     public sealed class Shader : Object
@@ -181,8 +152,6 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
-        public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; }
-        public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; }
     }
 
     public sealed class Font : Object

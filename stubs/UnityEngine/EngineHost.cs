@@ -133,7 +133,6 @@ namespace UnityEngine
             return l;
         }
         static void AddTree(Transform t, List<GameObject> l) { l.Add(t.gameObject); foreach (var c in t.ChildList()) AddTree(c, l); }
-        internal static int RootIndex(GameObject g) { return Roots.IndexOf(g); }
 
         static List<MonoBehaviour> ActiveBehaviours()
         {
@@ -171,13 +170,6 @@ namespace UnityEngine
             catch (TargetInvocationException e) { LogException(e.InnerException ?? e, target); }
             catch (ArgumentException e) { LogException(e, target); }
             return null;
-        }
-        internal static void CallMessage(MonoBehaviour mb, string name, object value)
-        {
-            var m = FindMethod(mb.GetType(), name, 1);
-            if (m != null && value != null) { CallMethod(mb, m, new[] { value }); return; }
-            m = FindMethod(mb.GetType(), name, 0);
-            if (m != null) CallMethod(mb, m, null);
         }
         internal static void LogException(Exception e, object where)
         {
@@ -231,7 +223,7 @@ namespace UnityEngine
         // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
-            var c = new Coroutine { owner = mb, routine = routine };
+            var c = new Coroutine { owner = mb };
             c.stack.Push(routine);
             lock (sync) coroutines.Add(c);
             Advance(c);
@@ -311,14 +303,6 @@ namespace UnityEngine
         {
             lock (sync) invokes.Add(new InvokeEntry { mb = mb, name = name, due = now + time - 1e-6, rate = rate });
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string name)
-        {
-            lock (sync) invokes.RemoveAll(e => e.mb == (object)mb && (name == null || e.name == name));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            lock (sync) return invokes.Exists(e => e.mb == (object)mb && (name == null || e.name == name));
-        }
         static void RunInvokes()
         {
             for (int guard = 0; guard < 1000; guard++)
@@ -353,7 +337,7 @@ namespace UnityEngine
             if (sceneLoadPending)
             {
                 sceneLoadPending = false;
-                foreach (var r in Roots) if (!r.dontDestroy) DestroyNow(r);
+                foreach (var r in Roots) DestroyNow(r);
             }
         }
         internal static void DestroyNow(Object o)

@@ -11,7 +11,6 @@ namespace UnityEngine
         [NonSerialized] bool selfActive = true;
         [NonSerialized] internal bool isTemplate;      // a root not in the scene (prefab loaded by Resources, clone under construction)
         [NonSerialized] internal bool wasActive;       // last activeInHierarchy the callbacks saw
-        [NonSerialized] internal bool dontDestroy;
         public string tag = "Untagged";
         public int layer;
 
@@ -62,7 +61,6 @@ namespace UnityEngine
             EngineHost.RefreshActive(this);
         }
         internal void SetActiveNoCallbacks(bool value) { selfActive = value; }
-        public bool CompareTag(string t) { return tag == t; }
 
         internal List<Component> Components() { lock (EngineHost.sync) return new List<Component>(components); }
 
@@ -135,17 +133,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (var c in Components())
-                if (c is MonoBehaviour mb) EngineHost.CallMessage(mb, methodName, value);
-        }
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            SendMessage(methodName, value);
-            foreach (Transform c in tr.ChildList()) c.go.BroadcastMessage(methodName, value);
-        }
-
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -163,18 +150,6 @@ namespace UnityEngine
                 if (ok && (!rooted || t == null)) return g;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            var a = FindGameObjectsWithTag(tag);
-            return a.Length > 0 ? a[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var g in EngineHost.SceneObjectsInOrder()) if (g.tag == tag && g.activeInHierarchy) l.Add(g);
-            return l.ToArray();
         }
     }
 }

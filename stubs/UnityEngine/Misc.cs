@@ -10,25 +10,14 @@ namespace UnityEngine
     {
         public static float time { get { return (float)EngineHost.now; } }
         public static float deltaTime { get { return EngineHost.DeltaTime; } }
-        public static float unscaledDeltaTime { get { return EngineHost.DeltaTime; } }
-        public static float smoothDeltaTime { get { return EngineHost.DeltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float unscaledTime { get { return time; } }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get { return EngineHost.frameCount; } }
-        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 750;
         public static int height { get; set; } = 1334;
-        public static float dpi { get; set; } = 326f;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool fullScreen { get; set; } = true;
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public enum KeyCode
     {
@@ -44,7 +33,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly Dictionary<KeyCode, int> held = new Dictionary<KeyCode, int>();   // key -> frame it went down
-        static readonly Dictionary<KeyCode, int> released = new Dictionary<KeyCode, int>();
         static int ThisFrame { get { return EngineHost.frameCount; } }
         /// <summary>Host: holds (true) or releases (false) a key.</summary>
         public static void SetKey(KeyCode key, bool down)
@@ -52,19 +40,11 @@ namespace UnityEngine
             lock (held)
             {
                 if (down) { if (!held.ContainsKey(key)) held[key] = ThisFrame; }
-                else if (held.Remove(key)) released[key] = ThisFrame;
+                else held.Remove(key);
             }
         }
-        internal static void ResetKeys() { lock (held) { held.Clear(); released.Clear(); } }
+        internal static void ResetKeys() { lock (held) held.Clear(); }
         public static bool GetKey(KeyCode key) { lock (held) return held.ContainsKey(key); }
-        public static bool GetKeyDown(KeyCode key) { lock (held) return held.TryGetValue(key, out int f) && f == ThisFrame; }
-        public static bool GetKeyUp(KeyCode key) { lock (held) return released.TryGetValue(key, out int f) && f == ThisFrame; }
-        public static bool anyKey { get { lock (held) return held.Count > 0; } }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount { get { return 0; } }
     }
 
     public enum RuntimePlatform
@@ -81,13 +61,8 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool quitCalled { get; private set; }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static string version { get; set; } = "1.0";
-        public static string identifier { get; set; } = "com.example.app";
-        public static string productName { get; set; } = "app";
         public static readonly List<string> openedURLs = new List<string>();
         public static string persistentDataPath
         {
@@ -97,12 +72,8 @@ namespace UnityEngine
                 return dataPath_;
             }
         }
-        public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "tmp"); } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static void Quit() { quitCalled = true; }
         public static void Quit(int exitCode) { quitCalled = true; }
-        public static void OpenURL(string url) { lock (openedURLs) openedURLs.Add(url); }
         static void NewDataPath()
         {
             dataPath_ = Path.Combine(Path.GetTempPath(), "unity-standin-" + Guid.NewGuid().ToString("N").Substring(0, 12));
@@ -118,15 +89,6 @@ namespace UnityEngine
         }
     }
 
-    public static class SystemInfo
-    {
-        static readonly string id = Guid.NewGuid().ToString("N");
-        public static string deviceUniqueIdentifier { get { return id; } }
-        public static string deviceModel { get { return "stand-in"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-    }
-
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
@@ -135,13 +97,11 @@ namespace UnityEngine
         public static bool HasKey(string key) { lock (prefs) return prefs.ContainsKey(key); }
         public static void DeleteKey(string key) { lock (prefs) prefs.Remove(key); }
         public static void DeleteAll() { lock (prefs) prefs.Clear(); }
-        public static void Save() { }
         public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
         public static float GetFloat(string key, float defaultValue = 0f) { return Get(key, defaultValue); }
         public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
-        public static void SetString(string key, string value) { Set(key, value ?? ""); }
     }
 
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
@@ -153,7 +113,6 @@ namespace UnityEngine
         void Log(object message);
         void Log(LogType logType, object message);
         void LogError(string tag, object message);
-        void LogWarning(string tag, object message);
         void LogException(Exception exception);
     }
 
@@ -170,29 +129,18 @@ namespace UnityEngine
             else Console.Error.WriteLine(logType + ": " + s);
         }
         public void LogError(string tag, object message) { Log(LogType.Error, tag + ": " + message); }
-        public void LogWarning(string tag, object message) { Log(LogType.Warning, tag + ": " + message); }
         public void LogException(Exception exception) { Log(LogType.Exception, exception); }
     }
 
     public static class Debug
     {
         public static ILogger unityLogger { get; } = new Logger();
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { unityLogger.Log(LogType.Log, message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { unityLogger.Log(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void LogError(object message) { unityLogger.Log(LogType.Error, message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception exception) { unityLogger.LogException(exception); }
         public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
     }
 
     public sealed class AudioSource : Behaviour
@@ -201,42 +149,22 @@ namespace UnityEngine
         float m_Volume = 1f;
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float pitch { get; set; } = 1f;
         public float time { get; set; }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool isPlaying { get { return playing && clip != null; } }
         public void Play() { playing = clip != null; }
         public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); }
         public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void UnPause() { playing = clip != null; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-    }
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public string lastPlayed { get; private set; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
         public void Play(string stateName) { lastPlayed = stateName; }
         public void Play(string stateName, int layer) { lastPlayed = stateName; }
     }
@@ -244,15 +172,10 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public static Camera main
@@ -271,7 +194,6 @@ namespace UnityEngine
                 return first;
             }
         }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -283,14 +205,6 @@ namespace UnityEngine
             float z = Math.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
             return new Vector3((v.x / (z * t * aspect) + 1f) * 0.5f * w, (v.y / (z * t) + 1f) * 0.5f * h, v.z);
         }
-        public Vector3 ScreenToWorldPoint(Vector3 s)
-        {
-            float t = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float nx = s.x / Screen.width * 2f - 1f, ny = s.y / Screen.height * 2f - 1f;
-            Vector3 v = orthographic ? new Vector3(nx * orthographicSize * aspect, ny * orthographicSize, s.z)
-                : new Vector3(nx * s.z * t * aspect, ny * s.z * t, s.z);
-            return transform.position + transform.rotation * v;
-        }
     }
 
     public class Renderer : Component
@@ -298,27 +212,16 @@ namespace UnityEngine
         bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public Material material { get; set; }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
-        public int sortingOrder { get; set; }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-    }
-    public sealed class MeshFilter : Component { }
 
-    public class GUIStyleState { public Color textColor { get; set; } = Color.black; public Texture2D background { get; set; } }
+    public class GUIStyleState { public Texture2D background { get; set; } }
     public class GUIStyle
     {
         public int fontSize { get; set; }
         public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
         public bool wordWrap { get; set; }
-        public bool richText { get; set; } = true;
         public GUIStyleState normal { get; set; } = new GUIStyleState();
         public GUIStyle() { }
         public GUIStyle(GUIStyle other) { fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap; normal = other.normal; }
@@ -334,13 +237,11 @@ namespace UnityEngine
         public GUIStyle label { get; set; } = new GUIStyle();
         public GUIStyle button { get; set; } = new GUIStyle();
         public GUIStyle box { get; set; } = new GUIStyle();
-        public GUIStyle textField { get; set; } = new GUIStyle();
     }
     public class GUIContent
     {
         public string text { get; set; }
         public Texture image { get; set; }
-        public string tooltip { get; set; }
         public GUIContent() { text = ""; }
         public GUIContent(string text) { this.text = text; }
         public GUIContent(Texture image) { this.image = image; text = ""; }
@@ -364,7 +265,6 @@ namespace UnityEngine
         public static void Label(Rect position, GUIContent content, GUIStyle style) { Label(position, content?.text); }
         public static void Box(Rect position, string text) { }
         public static bool Button(Rect position, string text) { return false; }
-        public static void DrawTexture(Rect position, Texture image) { }
         internal static void ResetHost()
         {
             lock (drawnLabels) drawnLabels.Clear();
@@ -389,7 +289,6 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args) { Record(methodName); return default(T); }
         public void CallStatic(string methodName, params object[] args) { Record(methodName); }
         public T Get<T>(string fieldName) { Record(fieldName); return default(T); }
-        public T GetStatic<T>(string fieldName) { Record(fieldName); return default(T); }
         public void Dispose() { }
     }
 

@@ -51,7 +51,6 @@ namespace UnityEngine.Networking
 
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
-        public static string GetContent(UnityWebRequest www) { return www.downloadHandler?.text; }
     }
 
     public sealed class DownloadHandlerTexture : DownloadHandler
@@ -71,7 +70,6 @@ namespace UnityEngine.Networking
             else tex = null;
             base.Receive(d, url);
         }
-        public static Texture2D GetContent(UnityWebRequest www) { return (www.downloadHandler as DownloadHandlerTexture)?.texture; }
     }
 
     public sealed class DownloadHandlerAudioClip : DownloadHandler
@@ -81,23 +79,9 @@ namespace UnityEngine.Networking
         public DownloadHandlerAudioClip(string url, AudioType audioType) { clipUrl = url; }
         public DownloadHandlerAudioClip(Uri uri, AudioType audioType) : this(uri.ToString(), audioType) { }
         public AudioClip audioClip { get { return clip; } }
-        public bool streamAudio { get; set; }
         internal override void Receive(byte[] d, string url)
         {
             clip = d != null ? AudioClip.Create(clipUrl ?? url, 0, 1, 44100, false) : null;
-            base.Receive(d, url);
-        }
-        public static AudioClip GetContent(UnityWebRequest www) { return (www.downloadHandler as DownloadHandlerAudioClip)?.audioClip; }
-    }
-
-    public sealed class DownloadHandlerFile : DownloadHandler
-    {
-        readonly string path;
-        public DownloadHandlerFile(string path) { this.path = path; }
-        public bool removeFileOnAbort { get; set; }
-        internal override void Receive(byte[] d, string url)
-        {
-            if (d != null) { Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path))); File.WriteAllBytes(path, d); }
             base.Receive(d, url);
         }
     }
@@ -123,13 +107,12 @@ namespace UnityEngine.Networking
     public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
-        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT", kHttpVerbHEAD = "HEAD", kHttpVerbDELETE = "DELETE";
+        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
 
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
         static readonly List<UnityWebRequest> inFlight = new List<UnityWebRequest>();
 
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
-        Dictionary<string, string> responseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         Task task;
         DateTime waitUntil;
         UnityWebRequestAsyncOperation op;
@@ -143,20 +126,13 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public int timeout { get; set; }
-        public bool useHttpContinue { get; set; }
-        public int redirectLimit { get; set; } = 32;
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
-        public bool isNetworkError { get { return result == Result.ConnectionError; } }
-        public bool isHttpError { get { return result == Result.ProtocolError; } }
         public bool isDone { get { return done; } }
-        public bool isModifiable { get { return task == null; } }
         public float downloadProgress { get { return done ? 1f : 0f; } }
-        public float uploadProgress { get { return done ? 1f : 0f; } }
-        public ulong downloadedBytes { get { return done && downloadHandler?.data != null ? (ulong)downloadHandler.data.Length : 0UL; } }
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
@@ -184,13 +160,6 @@ namespace UnityEngine.Networking
             foreach (var kv in formFields) f.AddField(kv.Key, kv.Value);
             return Post(uri, f);
         }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace('+', ' ')); }
-
-        public void SetRequestHeader(string name, string value) { headers[name] = value; }
-        public string GetRequestHeader(string name) { return headers.TryGetValue(name, out string v) ? v : null; }
-        public string GetResponseHeader(string name) { return responseHeaders.TryGetValue(name, out string v) ? v : null; }
-        public Dictionary<string, string> GetResponseHeaders() { return responseHeaders; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -238,10 +207,6 @@ namespace UnityEngine.Networking
                     {
                         resultBody = await resp.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
                         resultCode = (long)resp.StatusCode;
-                        var rh = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                        foreach (var h in resp.Headers) rh[h.Key] = string.Join(", ", h.Value);
-                        foreach (var h in resp.Content.Headers) rh[h.Key] = string.Join(", ", h.Value);
-                        responseHeaders = rh;
                         if (resultCode >= 400) { resultKind = Result.ProtocolError; resultError = "HTTP/1.1 " + resultCode + " " + resp.ReasonPhrase; }
                         else resultKind = Result.Success;
                     }
@@ -290,23 +255,6 @@ namespace UnityEngine.Networking
         {
             if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
             if (disposeUploadHandlerOnDispose) uploadHandler?.Dispose();
-        }
-    }
-
-    public static class UnityWebRequestTexture
-    {
-        public static UnityWebRequest GetTexture(string uri) { return GetTexture(uri, false); }
-        public static UnityWebRequest GetTexture(string uri, bool nonReadable)
-        {
-            return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(!nonReadable), null);
-        }
-    }
-
-    public static class UnityWebRequestMultimedia
-    {
-        public static UnityWebRequest GetAudioClip(string uri, AudioType audioType)
-        {
-            return new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAudioClip(uri, audioType), null);
         }
     }
 }

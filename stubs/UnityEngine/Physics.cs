@@ -22,7 +22,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
         public static int NameToLayer(string layerName) { return Array.IndexOf(layerNames, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? layerNames[layer] ?? "" : ""; }
         public static int GetMask(params string[] names)
         {
             int m = 0;
@@ -36,7 +35,6 @@ namespace UnityEngine
         bool m_Enabled = true;
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
         internal virtual Vector3 LocalSize { get { return Vector3.one; } }
         public Bounds bounds
@@ -50,7 +48,6 @@ namespace UnityEngine
                 return b;
             }
         }
-        public Vector3 ClosestPoint(Vector3 p) { var b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
 
     public class BoxCollider : Collider
@@ -61,36 +58,11 @@ namespace UnityEngine
         internal override Vector3 LocalSize { get { return size; } }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return Vector3.one * radius * 2f; } }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f); } }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public bool convex { get; set; }
-    }
-
     public class CharacterController : Collider
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public bool isGrounded { get { return false; } }
         public Vector3 velocity { get; private set; }
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f); } }
@@ -100,23 +72,12 @@ namespace UnityEngine
             velocity = motion / Time.deltaTime;
             return CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }
-    }
-
-    public class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
         public static bool queriesHitTriggers { get; set; } = true;
         static readonly HashSet<long> pairs = new HashSet<long>();
 
@@ -149,10 +110,6 @@ namespace UnityEngine
             foreach (var c in Colliders())
                 if ((layerMask & (1 << c.gameObject.layer)) != 0 && (triggers || !c.isTrigger) && c.bounds.Intersects(box)) hits.Add(c);
             return hits.ToArray();
-        }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
-        {
-            return OverlapBox(position, Vector3.one * radius, Quaternion.identity, layerMask);
         }
 
         internal static void ResetPairs() { lock (pairs) pairs.Clear(); }

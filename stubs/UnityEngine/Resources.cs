@@ -28,9 +28,6 @@ namespace UnityEngine
                 return o;
             }
         }
-        public static T[] LoadAll<T>(string path) where T : Object { var o = Load<T>(path); return o == null ? new T[0] : new[] { o }; }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
-        public static void UnloadAsset(Object asset) { }
         internal static void ClearCache() { lock (cache) cache.Clear(); }
 
         static string FilePath(string path, string ext) { return Path.Combine(AppContext.BaseDirectory, "Resources", path + ext); }
@@ -198,8 +195,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return name != null; } }
-        public int buildIndex { get { return -1; } }
     }
 
     public static class SceneManager
@@ -210,6 +205,5 @@ namespace UnityEngine.SceneManagement
             if (mode == LoadSceneMode.Single) EngineHost.RequestSceneLoad(sceneName);
         }
         public static void LoadScene(int sceneBuildIndex) { EngineHost.RequestSceneLoad(sceneBuildIndex.ToString()); }
-        public static Scene GetActiveScene() { return new Scene { name = EngineHost.LoadedScene ?? "" }; }
     }
 }
