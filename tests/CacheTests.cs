@@ -36,7 +36,7 @@ public class CacheTests : SceneTest
     {
         var cache = CacheManager.GetCache();
         bool called = false;
-        string outside = Path.Combine(Path.GetTempPath(), "t5_outside");
+        string outside = Path.Combine(Application.persistentDataPath, "outside");
         foreach (string id in new[] { "../../x", outside, "../../Cache2/y" })
             cache.DownLoad(server.BaseUrl + "files/p1.png", id, (Texture2D t) => called = true);
         EngineHost.Frames(5);

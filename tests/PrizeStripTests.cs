@@ -30,7 +30,7 @@ public class PrizeStripTests : SceneTest
         for (int i = 0; i < 221; i++) mainstart.show_exp_app.Add("t" + i);
         mainstart.show_exp_app[220] = "以下奖品价值超过500金条";
         string boxes = string.Join(",", Enumerable.Range(1, 8).Select(i =>
-            "{\"id\":" + i + ",\"box_money\":" + (i == 7 ? 300 : 800) + ",\"one_data_state\":" + (i == 8 ? "true" : "false") +
+            "{\"id\":" + i + ",\"box_money\":" + (i == 7 ? 500 : 800) + ",\"one_data_state\":" + (i == 8 ? "true" : "false") +
             ",\"box_items_pic\":\"" + server.BaseUrl + "files/item" + i + ".png\"}"));
         server.SetReply("loadbox", "{\"code\":200,\"data\":[" + boxes + "]}");
         panel = Obj("panel", Canvas("Canvas_Hot"));
@@ -53,6 +53,7 @@ public class PrizeStripTests : SceneTest
         second.Find("RawImage_icon").GetComponent<Button>().onClick.Invoke();
         var popup = panel.GetComponentInChildren<rawimgaw_manghe_pu>();
         Until(() => popup.show_image.texture != null);
+        Assert.Equal(6, strip.transform.childCount);
         Assert.Contains("/files/item", server.HttpLog.Last());
         var again = Strip();
         Until(() => again.transform.childCount == 6);

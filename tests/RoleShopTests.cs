@@ -100,7 +100,7 @@ public class RoleShopTests : SceneTest
         EngineHost.Frames(3);
         Assert.Equal(3, Loads());
         Assert.Equal(new[] { "501", "502" }, Cards());
-        shop.inputField.text = "ABC";
+        shop.inputField.text = "ABCD12345";
         shop.on_check_duihuang.onClick.Invoke();
         Assert.Contains("请输入完整兑换码", Shown(shop.gameObject));
         Assert.Equal(1, server.Received.FindAll(r => r.Contains("|DUHUAN|")).Count);
@@ -143,6 +143,8 @@ public class RoleShopTests : SceneTest
         // unpaid by default: the panel stays
         choices.GetChild(3).GetComponent<Button>().onClick.Invoke();
         Until(() => server.Received.Contains("1001-0|BUYROLE|70-1"));
+        choices.GetChild(2).GetComponent<Button>().onClick.Invoke();
+        Until(() => server.Received.Contains("1001-0|BUYROLE|150-1"));
         Thread.Sleep(100);
         EngineHost.Frames(3);
         Assert.True(panel != null);

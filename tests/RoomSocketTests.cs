@@ -40,13 +40,18 @@ public class RoomSocketTests : SceneTest
         Assert.Equal("m9", info.message_id);
         EngineHost.Frame();
         Assert.Contains("金条不足，请先充值", Shown(hot));
+        server.PushRaw("α|1001|GIFTM|300-m8|γα|1001|GIFTM|307-m7|γ");
+        Until(() => mainstart.send_sock_info.Count == 3);
+        Assert.True(mainstart.send_sock_info[1].send_bit);
+        Assert.Equal("提示43", mainstart.send_sock_info[2].accpet_info);
 
-        // heartbeat: none before 30 s, T0 at 30 s
+        // heartbeat: none before 30 s, T0 at 30 s, the next 10 s later
         EngineHost.RunSeconds(29.5f - Time.time);
         Thread.Sleep(100);
         Assert.False(Sent("T0"));
         Until(() => Sent("T0"), 2f);
         Assert.Contains("1001-0|T0|777", server.Received);
+        Until(() => server.Received.FindAll(r => r.Contains("|T0|")).Count == 2, 11f);
 
         // the link gone: the next beat fails and marks the socket
         server.Dispose();
