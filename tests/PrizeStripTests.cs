@@ -29,15 +29,15 @@ public class PrizeStripTests : SceneTest
     {
         for (int i = 0; i < 221; i++) mainstart.show_exp_app.Add("t" + i);
         mainstart.show_exp_app[220] = "以下奖品价值超过500金条";
-        string boxes = string.Join(",", Enumerable.Range(1, 8).Select(i =>
-            "{\"id\":" + i + ",\"box_money\":" + (i == 7 ? 500 : 800) + ",\"one_data_state\":" + (i == 8 ? "true" : "false") +
+        string boxes = string.Join(",", Enumerable.Range(1, 7).Select(i =>
+            "{\"id\":" + i + ",\"box_money\":" + (i == 6 ? 500 : 800) + ",\"one_data_state\":" + (i == 7 ? "true" : "false") +
             ",\"box_items_pic\":\"" + server.BaseUrl + "files/item" + i + ".png\"}"));
         server.SetReply("loadbox", "{\"code\":200,\"data\":[" + boxes + "]}");
         panel = Obj("panel", Canvas("Canvas_Hot"));
         var strip = Strip();
-        Until(() => strip.transform.childCount == 6);
+        Until(() => strip.transform.childCount == 5);
         Assert.Equal("以下奖品价值超过500金条", panel.transform.Find("info").GetComponent<Text>().text);
-        Assert.Equal(8, mainstart.showboxdata.data.Count);
+        Assert.Equal(7, mainstart.showboxdata.data.Count);
         var cards = Cards(strip);
         Assert.All(cards, c => Assert.NotNull(c.Find("RawImage_icon").GetComponent<RawImage>().texture));
         Until(() => cards.Count(c => c.gameObject.activeSelf) == 1);
@@ -48,15 +48,16 @@ public class PrizeStripTests : SceneTest
         Assert.InRange(second.localPosition.x, 490f, 500f);
         Until(() => !first.gameObject.activeSelf);
         Assert.True(first.localPosition.x < -500f);
+        // five cards: the pool was empty as the newest passed x=322, so the returned card comes round again
         Until(() => first.gameObject.activeSelf);
         Assert.InRange(first.localPosition.x, 480f, 500f);
         second.Find("RawImage_icon").GetComponent<Button>().onClick.Invoke();
         var popup = panel.GetComponentInChildren<rawimgaw_manghe_pu>();
         Until(() => popup.show_image.texture != null);
-        Assert.Equal(6, strip.transform.childCount);
+        Assert.Equal(5, strip.transform.childCount);
         Assert.Contains("/files/item", server.HttpLog.Last());
         var again = Strip();
-        Until(() => again.transform.childCount == 6);
+        Until(() => again.transform.childCount == 5);
         Assert.Single(server.HttpLog, l => l.Contains("/loadbox"));
         Assert.Empty(EngineHost.Exceptions);
     }

@@ -8,14 +8,6 @@ public class RoleShopTests : SceneTest
 {
     buy_role_mangs shop;
 
-    /// <summary>Records what target shows in each Update (after every Start of that frame, before its Destroys).</summary>
-    class Watch : MonoBehaviour
-    {
-        public GameObject target;
-        public string seen = "";
-        void Update() { if (target != null) seen += Shown(target); }
-    }
-
     /// <summary>The role shop on its canvas with the card template, and the room socket; its list loaded.</summary>
     void Build()
     {
@@ -156,14 +148,12 @@ public class RoleShopTests : SceneTest
         Until(() => panel == null && Loads() == 2);
         Assert.Contains("1001-0|BUYROLE|1000-1", server.Received);
 
-        // nothing queued: "获取数据失败" and it closes
+        // nothing queued: it closes, and "获取数据失败" stays on the shop
         mainstart.buy_type_role.Clear();
-        var watch = Obj("watch").AddComponent<Watch>();
         var empty = Object.Instantiate(Resources.Load<GameObject>("sellp_room/Panel_show_buy_role"), shop.transform);
-        watch.target = empty;
-        EngineHost.Frame();
-        Assert.Contains("获取数据失败", watch.seen);
+        EngineHost.Frames(2);
         Assert.True(empty == null);
+        Assert.Contains("获取数据失败", Shown(shop.gameObject));
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -39,10 +39,14 @@ public class WeChatLogonTests : SceneTest
     {
         Scene();
         new GameData_head().read_xml(); // as the login scene did
+        wx.installed = false;
+        SignIn(1);
+        wx.installed = true;
         SignIn(1);
         Until(() => EngineHost.LoadedScene != null);
+        EngineHost.Frames(2);
         Assert.Equal("Scenes/Home_Hot", EngineHost.LoadedScene);
-        Assert.Contains(server.HttpLog, r => r.StartsWith("POST /regSDKwx") && r.Contains("ox1001"));
+        Assert.Single(server.HttpLog, r => r.StartsWith("POST /regSDKwx") && r.Contains("ox1001"));
         Assert.Equal((1001, "小明", "pw1001", "ox1001", 1), (user_data.userid, user_data.username, user_data.password, user_data.user_toke, user_data.user_sex));
         string xml = File.ReadAllText(mainstart.PathForFile("userdata.xml", "xml"));
         Assert.Contains("<userid>1001</userid>", xml);

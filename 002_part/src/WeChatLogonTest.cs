@@ -66,11 +66,11 @@ public class WeChatLogonTest : MonoBehaviour
 		{
 			if (mainstart.run_system_platform ==1)
 			{
-				// The handler removes itself at the end of WeChatLogonCallback, so each attempt
-				// holds one subscription until its callback runs.
-				weChatComponent.weChatLogonCallback += this.WeChatLogonCallback;
 				if (weChatComponent.IsWechatInstalled())
 				{
+					// The handler removes itself at the end of WeChatLogonCallback, so each attempt
+					// holds one subscription until its callback runs.
+					weChatComponent.weChatLogonCallback += this.WeChatLogonCallback;
 					weChatComponent.WeChatLogon("china");
 				}
 				else

@@ -78,7 +78,7 @@ public class button_biuyu_show : MonoBehaviour
 			}
 			return;
 		}
-		mainstart.show_messagebox_ok_button(base.gameObject, "获取数据失败");
+		mainstart.show_messagebox_ok_button(base.transform.parent.gameObject, "获取数据失败");
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
 

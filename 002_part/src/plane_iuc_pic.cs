@@ -95,15 +95,13 @@ public class plane_iuc_pic : MonoBehaviour
         }
     }
     // Update is called once per frame
-    bool show_tt;
     void Update()
     {
-        if (show_tt == false && iuc_img_old.Count > 0)
+        if (iuc_img_old.Count > 0 && (iuc_img.Count == 0 || iuc_img[iuc_img.Count - 1].name == "1"))
         {
-            // The first card is started once, on the first frame the downloads have put a card in
-            // the pool (they finish after Start).
-            show_tt = true;
-
+            // A spare card starts whenever none is on its way to x=322: the first card once the
+            // downloads (they finish after Start) fill the pool, and a returned card when the
+            // pool was empty as the newest passed x=322.
             add_gjo();
 
         }
