@@ -25,9 +25,34 @@ public class CacheTests : SceneTest
         int p2 = Requests("p2.png");
         tex = null; clip = null;
         cache.DownLoad(server.BaseUrl + "files/p2.png", "u2", (Texture2D t) => tex = t);
-        Until(() => tex != null && clip != null);
+        Until(() => tex != null);
+        EngineHost.Frames(3);
+        Assert.Null(clip);
         Assert.Equal(p2, Requests("p2.png"));
         Assert.Equal(1, Requests("song1.mp3"));
+
+        // two downloads under way together each reach their own caller, once
+        int first = 0, second = 0;
+        cache.DownLoad(server.BaseUrl + "files/p3.png", "u3", (Texture2D t) => first++);
+        cache.DownLoad(server.BaseUrl + "files/p4.png", "u4", (Texture2D t) => second++);
+        Until(() => first + second == 2);
+        EngineHost.Frames(3);
+        Assert.Equal((1, 1), (first, second));
+        Assert.Empty(EngineHost.Exceptions);
+    }
+
+    [Fact]
+    public void FailedDownloadIsNotCachedAndHandsOnNoSprite()
+    {
+        var cache = CacheManager.GetCache();
+        int clips = 0, sprites = 0; Sprite sprite = null;
+        cache.DownLoad(server.BaseUrl + "files/none.mp3", "n1", (AudioClip c) => clips++);
+        Until(() => clips == 1);
+        Assert.False(File.Exists(Cached("mp3/n1.mp3")));
+        cache.DownLoad("http://127.0.0.1:9/p.png", "n2", (Sprite s) => { sprites++; sprite = s; });
+        Until(() => sprites == 1);
+        Assert.Null(sprite);
+        Assert.False(File.Exists(Cached("png/n2.png")));
         Assert.Empty(EngineHost.Exceptions);
     }
 

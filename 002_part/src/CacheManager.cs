@@ -11,13 +11,6 @@ public class CacheManager : MonoBehaviour
     /// Single shared instance, created on first GetCache on a new GameObject.
     /// </summary>
     private static CacheManager cache;
-    /// <summary>
-    /// The callbacks are static and hold one slot per asset type, so a second DownLoad of the same
-    /// type replaces the earlier callback before its request finishes.
-    /// </summary>
-    private static UnityAction<Texture2D> textureCacheEvent;
-    private static UnityAction<Sprite> spriteCacheEvent;
-    private static UnityAction<AudioClip> clipCacheEvent;
     private string cachePath = "";
     private void Awake()
     {
@@ -34,20 +27,21 @@ public class CacheManager : MonoBehaviour
     }
     public void DownLoad(string url, string identifyId, UnityAction<Texture2D> callback)
     {
-        textureCacheEvent = callback;
-        StartCoroutine(Load(url, identifyId));
+        StartCoroutine(Load(url, identifyId, callback, null, null));
     }
     public void DownLoad(string url, string identifyId, UnityAction<Sprite> callback)
     {
-        spriteCacheEvent = callback;
-        StartCoroutine(Load(url, identifyId));
+        StartCoroutine(Load(url, identifyId, null, callback, null));
     }
     public void DownLoad(string url, string identifyId, UnityAction<AudioClip> callback)
     {
-        clipCacheEvent = callback;
-        StartCoroutine(Load(url, identifyId));
+        StartCoroutine(Load(url, identifyId, null, null, callback));
     }
-    IEnumerator Load(string url, string identifyId)
+    /// <summary>
+    /// Each download carries its own callback, so downloads running together do not take each
+    /// other's.
+    /// </summary>
+    IEnumerator Load(string url, string identifyId, UnityAction<Texture2D> textureCacheEvent, UnityAction<Sprite> spriteCacheEvent, UnityAction<AudioClip> clipCacheEvent)
     {
         if (!string.IsNullOrEmpty(url))
         {
@@ -62,7 +56,7 @@ public class CacheManager : MonoBehaviour
             {
                 // Cache miss: fetch from the web, then write the raw bytes under the suffix
                 // folder, creating it first.
-                yield return DownLoadByUnityWebRequest(new System.Uri(url).AbsoluteUri, (data) =>
+                yield return DownLoadByUnityWebRequest(new System.Uri(url).AbsoluteUri, textureCacheEvent, spriteCacheEvent, clipCacheEvent, (data) =>
                 {
                     if (!Directory.Exists(Path.Combine(cachePath, _suffix)))
                     {
@@ -74,7 +68,7 @@ public class CacheManager : MonoBehaviour
             else
             {
                 string path = "file:///" + Path.Combine(Path.Combine(cachePath, _suffix), string.Format(_name, identifyId));
-                yield return DownLoadByUnityWebRequest(path);
+                yield return DownLoadByUnityWebRequest(path, textureCacheEvent, spriteCacheEvent, clipCacheEvent);
             }
         }
     }
@@ -94,11 +88,10 @@ public class CacheManager : MonoBehaviour
     /// <summary>
     /// 使用UnityWebRequest 方法来请求数据
     /// </summary>
-    IEnumerator DownLoadByUnityWebRequest(string url, System.Action<byte[]> callback = null)
+    IEnumerator DownLoadByUnityWebRequest(string url, UnityAction<Texture2D> textureCacheEvent, UnityAction<Sprite> spriteCacheEvent, UnityAction<AudioClip> clipCacheEvent, System.Action<byte[]> callback = null)
     {
         UnityWebRequest uwr = new UnityWebRequest(url);
-        // Every non-null callback slot is served on the same request, each branch sending it in
-        // turn with its own download handler.
+        // Only the caller's own callback is set, so the request is sent once, with its handler.
         if (textureCacheEvent != null)
         {
             DownloadHandlerTexture downloadTexture = new DownloadHandlerTexture(true);
@@ -122,7 +115,8 @@ public class CacheManager : MonoBehaviour
                 texture2d = downloadTexture.texture;
             }
             // Sprite pivot is the centre; the whole texture is used as the rect.
-            Sprite sprite = Sprite.Create(texture2d, new Rect(0, 0, texture2d.width, texture2d.height), Vector2.one * 0.5f);
+            // A failed download has no texture and hands on no sprite.
+            Sprite sprite = texture2d == null ? null : Sprite.Create(texture2d, new Rect(0, 0, texture2d.width, texture2d.height), Vector2.one * 0.5f);
             spriteCacheEvent(sprite);
         }
         if (clipCacheEvent != null)
@@ -138,10 +132,12 @@ public class CacheManager : MonoBehaviour
             }
             clipCacheEvent(audioCilp);
         }
-        // callback receives the bytes of the last handler that ran, which are what get cached.
-        if (callback != null)
+        // callback receives the downloaded bytes, which are what get cached; a failed download
+        // is not cached.
+        if (callback != null && string.IsNullOrEmpty(uwr.error))
         {
             callback(uwr.downloadHandler.data);
         }
+        uwr.Dispose();
     }
 }
