@@ -43,6 +43,20 @@ public class UpdateTests : SceneTest
     }
 
     [Fact]
+    public void FailedDownloadIsNeitherWrittenNorInstalled()
+    {
+        Application.platform = RuntimePlatform.Android;
+        var w = Window();
+        mainstart.results.data.DownAddress = server.BaseUrl + "files/none.apk";
+        w.update_button.onClick.Invoke();
+        Until(() => server.HttpLog.Exists(l => l.StartsWith("GET /files/none.apk")));
+        EngineHost.Frames(3);
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "downapk", "newapk.apk")));
+        Assert.Empty(AndroidJavaClass.calls);
+        Assert.False(w == null);
+    }
+
+    [Fact]
     public void UpdateElsewhereDoesNothingAndCloseRemovesWindow()
     {
         foreach (var platform in new[] { RuntimePlatform.IPhonePlayer, RuntimePlatform.LinuxPlayer })

@@ -77,11 +77,13 @@ public class update_appdown : MonoBehaviour
 		webRequest.downloadHandler = downloadTexture;
 		webreq = webRequest;
 		yield return webRequest.SendWebRequest();
-		if (webRequest.isDone && downloadTexture.isDone)
+		if (webRequest.isDone && downloadTexture.isDone && string.IsNullOrEmpty(webRequest.error))
 		{
 			System.IO.File.WriteAllBytes(localPath, downloadTexture.data);
 			Progressimage.gameObject.SetActive(false);//设置为等待数据下载按键
 			instart_app =true;
 		}
+		webreq = null;
+		webRequest.Dispose();
 	}
 }
