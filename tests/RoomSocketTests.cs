@@ -26,13 +26,15 @@ public class RoomSocketTests : SceneTest
         Assert.Equal(server.BaseUrl + "files/song1.mp3", mainstart.play_music_url);
         Assert.Equal(0.8f, mainstart.play_music_soumd_number);
 
-        // one frame split over two reads, then two frames in one read
-        server.PushRaw("α|1001|M1");
+        // one frame split over two reads, inside its end marker; then frames in one read, the
+        // first two of which fail to parse and are passed over
+        byte[] frame = System.Text.Encoding.UTF8.GetBytes("α|1001|M13|250|γ");
+        server.PushRaw(frame[..^1]);
         EngineHost.Frames(3);
         Thread.Sleep(100);
-        server.PushRaw("3|250|γ");
+        server.PushRaw(frame[^1..]);
         Until(() => user_data.user_money == 250);
-        server.PushRaw("α|1001|M14|7|γα|1001|GIFTM|316-m9|γ");
+        server.PushRaw("α|1001|M1|γα|1001|M13|x|γα|1001|M14|7|γα|1001|GIFTM|316-m9|γ");
         Until(() => mainstart.send_sock_info.Count == 1);
         Assert.Equal(7, user_data.user_diamond_money);
         var info = mainstart.send_sock_info[0];

@@ -27,6 +27,8 @@ public class load_show_sock : MonoBehaviour
 
 	private bool get_mac;
 
+	private Decoder utf8_decoder = Encoding.UTF8.GetDecoder();
+
 	private void Awake()
 	{
 		Instance_data = this;
@@ -42,10 +44,11 @@ public class load_show_sock : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (message_info.Length > 0)
+		// Taken and cleared in one step, so a text the receive thread sets meanwhile is kept.
+		string text = Interlocked.Exchange(ref message_info, string.Empty);
+		if (text.Length > 0)
 		{
-			mainstart.show_messagebox(mainstart.ret_canvase_act_name_obj().gameObject, message_info);
-			message_info = string.Empty;
+			mainstart.show_messagebox(mainstart.ret_canvase_act_name_obj().gameObject, text);
 		}
 	}
 
@@ -57,8 +60,8 @@ public class load_show_sock : MonoBehaviour
 
 	/// <summary>
 	/// Connects synchronously on the main thread, starts the background receive loop and, when
-	/// mainstart.ag_ling_sock is set, sends the L1 login with device number and version. Any
-	/// failure to connect is swallowed and leaves the socket unconnected.
+	/// mainstart.ag_ling_sock is set, sends the L1 login with device number and version. A
+	/// failure to connect closes the socket, so later sends fail.
 	/// </summary>
 	private void Init()
 	{
@@ -81,6 +84,7 @@ public class load_show_sock : MonoBehaviour
 		}
 		catch (Exception)
 		{
+			clientSocket.Close();
 		}
 	}
 
@@ -95,21 +99,20 @@ public class load_show_sock : MonoBehaviour
 			byte[] array = new byte[10240];
 			try
 			{
-				clientSocket.Receive(array, 0, array.Length, SocketFlags.None, out showcode);
+				int count = clientSocket.Receive(array, 0, array.Length, SocketFlags.None, out showcode);
 				if (showcode != SocketError.Success)
 				{
 					close_socke();
 					break;
 				}
-				// The fixed 10240-byte buffer is decoded whole; trailing zero bytes from a short
-				// read are stripped on the next line, so a payload that itself ends in NUL
-				// characters would lose them.
-				Message_Ent = Encoding.UTF8.GetString(array);
-				Message_Ent = Message_Ent.TrimEnd('\0');
+				// Only the bytes read are decoded; the decoder keeps a character split across two
+				// reads until its other bytes arrive.
+				char[] chars = new char[array.Length];
+				Message_Ent = new string(chars, 0, utf8_decoder.GetChars(array, 0, count, chars, 0));
 				Message += Message_Ent;
-				// A read that yields no text after trimming is treated as the peer closing the
-				// link, so the socket is closed and the receive thread ends.
-				if (Message_Ent.Length == 0)
+				// An empty read is the peer closing the link, so the socket is closed and the
+				// receive thread ends.
+				if (count == 0)
 				{
 					close_socke();
 					break;
@@ -118,35 +121,44 @@ public class load_show_sock : MonoBehaviour
 				// Message and is completed by the text of later reads.
 				do
 				{
-					if (Message.IndexOf("γ") > -1)
+					try
 					{
-						// Takes the text up to the first frame terminator and re-adds the
-						// terminator, so the next line removes exactly one frame, terminator
-						// included.
-						Message_two = mainstart.GetFirstStr(Message, "γ");
-						Message_two += "γ";
-						if (Message != null && Message.Length > 0)
+						if (Message.IndexOf("γ") > -1)
 						{
-							Message = Message.Remove(0, Message_two.Length);
-						}
-						if (Message_two.IndexOf("α") > -1 && Message_two.IndexOf("γ") > -1)
-						{
-							// A frame has the form α|userid|type|message|γ, as built by
-							// SendMessage_All, so a well-formed frame splits into five fields with
-							// the markers at index 0 and 4.
-							string[] array2 = Message_two.Split('|');
-							string obj = array2[0];
-							_ = array2[1].Split('-')[0];
-							string text2 = array2[4];
-							// Only frames whose outer fields are exactly the start and end markers
-							// are dispatched; a message body containing '|' shifts the fields and
-							// the frame is dropped.
-							if (obj == "α" && text2 == "γ")
+							// Takes the text up to the first frame terminator and re-adds the
+							// terminator, so the next line removes exactly one frame, terminator
+							// included.
+							Message_two = mainstart.GetFirstStr(Message, "γ");
+							Message_two += "γ";
+							if (Message != null && Message.Length > 0)
 							{
-								Sp_Smessage(Message_two, Jump_date_all.Instance_data.service_ip);
-								Message_two = null;
+								Message = Message.Remove(0, Message_two.Length);
+							}
+							if (Message_two.IndexOf("α") > -1 && Message_two.IndexOf("γ") > -1)
+							{
+								// A frame has the form α|userid|type|message|γ, as built by
+								// SendMessage_All, so a well-formed frame splits into five fields with
+								// the markers at index 0 and 4.
+								string[] array2 = Message_two.Split('|');
+								string obj = array2[0];
+								_ = array2[1].Split('-')[0];
+								string text2 = array2[4];
+								// Only frames whose outer fields are exactly the start and end markers
+								// are dispatched; a message body containing '|' shifts the fields and
+								// the frame is dropped.
+								if (obj == "α" && text2 == "γ")
+								{
+									Sp_Smessage(Message_two, Jump_date_all.Instance_data.service_ip);
+									Message_two = null;
+								}
 							}
 						}
+					}
+					catch (Exception ex)
+					{
+						// A frame that fails to parse or dispatch is dropped; the frames after it are
+						// still read.
+						Debug.Log(ex.StackTrace);
 					}
 				}
 				while (Message.IndexOf("α") > -1 && Message.IndexOf("γ") > -1);

@@ -262,9 +262,10 @@ namespace stub_server
             if (reply != null) Send(stream, "α|" + userid + "|" + type + "|" + reply + "|γ");
         }
 
-        static void Send(NetworkStream stream, string text)
+        static void Send(NetworkStream stream, string text) => Send(stream, utf8.GetBytes(text));
+
+        static void Send(NetworkStream stream, byte[] bytes)
         {
-            byte[] bytes = utf8.GetBytes(text);
             lock (stream)
             {
                 try { stream.Write(bytes, 0, bytes.Length); } catch { }
@@ -274,11 +275,14 @@ namespace stub_server
         public void Push(string userid, string type, string message) =>
             PushRaw("α|" + userid + "|" + type + "|" + message + "|γ");
 
-        public void PushRaw(string text)
+        public void PushRaw(string text) => PushRaw(utf8.GetBytes(text));
+
+        /// <summary>Bytes as they are, to every client: a frame may be cut anywhere, even inside a character.</summary>
+        public void PushRaw(byte[] bytes)
         {
             NetworkStream[] all;
             lock (sync) all = clients.ToArray();
-            foreach (var stream in all) Send(stream, text);
+            foreach (var stream in all) Send(stream, bytes);
         }
 
         public void Dispose()
