@@ -34,6 +34,16 @@ public class SearchTests : SceneTest
         Assert.Equal("", screen.UserSearchInput.text);
         Until(() => profile.activeSelf);
         Assert.Equal(1001, Jump_date_all.Instance_data.userid);
+
+        // the button tapped while typing: the edit ends first, and one search goes out
+        mainstart.swich_canvase_data(Canvas_def.Canvas_Call_All_preempt);
+        screen.UserSearchInput.text = "1002";
+        screen.UserSearchInput.onEndEdit.Invoke("1002");
+        screen.SearchButton.onClick.Invoke();
+        Until(() => profile.activeSelf);
+        EngineHost.Frames(3);
+        Assert.Equal(3, server.HttpLog.FindAll(l => l.Contains("/findpop")).Count);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]

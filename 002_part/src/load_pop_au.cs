@@ -23,6 +23,12 @@ public class load_pop_au : MonoBehaviour
     void UserSearchInput_fun()
     {
         string search_id = UserSearchInput.text;
+        // Leaving the box by tapping the button ends the edit first, which searches and clears
+        // it, so the click then finds it empty and sends nothing.
+        if (search_id.Length == 0)
+        {
+            return;
+        }
         HttpHelper.Request(this, web_api.findpop, HttpHelper.MethodType.GET, mainstart.sign_data_ret.findpop(search_id), value =>
         {
             findpop code_u =  (findpop)JsonConvert.DeserializeObject(value.ToString(), typeof(findpop));
