@@ -61,4 +61,21 @@ public class PrizeStripTests : SceneTest
         Assert.Single(server.HttpLog, l => l.Contains("/loadbox"));
         Assert.Empty(EngineHost.Exceptions);
     }
+
+    [Fact]
+    public void FailedBoxListIsNotKeptAndAskedAgain()
+    {
+        for (int i = 0; i < 221; i++) mainstart.show_exp_app.Add("t" + i);
+        server.SetReply("loadbox", "{\"code\":300,\"msg\":\"busy\"}");
+        panel = Obj("panel", Canvas("Canvas_Hot"));
+        Strip();
+        Until(() => server.HttpLog.Exists(l => l.Contains("/loadbox")));
+        EngineHost.Frames(3);
+        Assert.Null(mainstart.showboxdata);
+        server.SetReply("loadbox", "{\"code\":200,\"data\":[{\"id\":1,\"box_money\":800,\"box_items_pic\":\"" + server.BaseUrl + "files/item1.png\"}]}");
+        var again = Strip();
+        Until(() => again.transform.childCount == 1);
+        Assert.Equal(2, server.HttpLog.FindAll(l => l.Contains("/loadbox")).Count);
+        Assert.Empty(EngineHost.Exceptions);
+    }
 }

@@ -21,10 +21,12 @@ public class plane_iuc_pic : MonoBehaviour
         {
             HttpHelper.Request(this, web_api.loadbox, HttpHelper.MethodType.GET, mainstart.sign_data_ret.start_box(), (value) =>
             {
-                mainstart.showboxdata = (show_box)Newtonsoft.Json.JsonConvert.DeserializeObject(value.ToString(), typeof(show_box));
+                show_box reply = (show_box)Newtonsoft.Json.JsonConvert.DeserializeObject(value.ToString(), typeof(show_box));
 
-                if (mainstart.showboxdata.code == 200)
+                // Only a good reply is kept, so after a failed one the next screen asks again.
+                if (reply.code == 200)
                 {
+                    mainstart.showboxdata = reply;
                     for (int i=0;i< mainstart.showboxdata.data.Count;i++)
                     {
                         mainstart.GetPic_Tex2d(mainstart.showboxdata.data[i].box_items_pic);
