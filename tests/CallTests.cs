@@ -194,6 +194,8 @@ public class CallTests : SceneTest
             Assert.Equal(2, call.PeerCount);
             Assert.True(call.IsMute);
         }
+        // one call object a member, none left over
+        Assert.Equal(3, ((System.Collections.IList)typeof(InProcessCall).GetField("Live", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Count);
     }
 
     [Fact]

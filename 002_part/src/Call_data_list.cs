@@ -49,7 +49,6 @@ public class Call_data_list : MonoBehaviour {
 
     private void InitExample()
     {
-        mCall = Byn.Awrtc.Unity.UnityCallFactory.Instance.Create(netConf);
         netConf = new NetworkConfig();
         // Conference mode lets several peers join one address instead of a single one-to-one
         // connection.
