@@ -112,7 +112,7 @@ public class SoundCall_Accept : MonoBehaviour
 		{
 			Debug.Log("receiver is ready to accept incoming calls");
 		}
-		else if (e.Type == CallEventType.ListeningFailed || e.Type == CallEventType.ConnectionFailed)
+		else if (e.Type == CallEventType.ListeningFailed || e.Type == CallEventType.ConnectionFailed || e.Type == CallEventType.ConfigurationFailed)
 		{
 			Jump_date_all.Instance_data.shutdown_call = true;
 		}
