@@ -66,11 +66,12 @@ public class Task_day : MonoBehaviour {
                         Button_sign_in.GetComponent<Button>().onClick.AddListener(() =>
 
                         {
+                            // A row signed in this opening sends nothing more.
+                            if (sign == 1) {
+                                return;
+                            }
                             FindGameObject.FindChild(mess.transform, "Image_sign_on").gameObject.SetActive(false);
                             FindGameObject.FindChild(mess.transform, "Image_sign_in").gameObject.SetActive(true);
-                            // This changes only the captured local; the row's state is not read
-                            // again, so a second click on the same row sends another sign-in
-                            // request.
                             sign = 1;
                             // The reward amount is read back from the row's label, which was
                             // filled from group_values_one when the row was built.
@@ -241,9 +242,12 @@ public class Task_day : MonoBehaviour {
             if (result.code == 200) {
                 Transform SignIn = FindGameObject.FindChild(GameObject.Find("Canvas_centon").transform, "SignIn");
                 SignIn.gameObject.SetActive(true);
+                // The title is set here too, as a task claim may have left its own on the popup.
+                FindGameObject.FindChild(SignIn, "signln_tittle").GetComponent<Text>().text = "签到成功";
                 FindGameObject.FindChild(SignIn, "group_values_one").GetComponent<Text>().text = "金条 + " + group_values_one;
-                // A new close listener is added each time the popup is shown and never removed, so
-                // repeated successes stack identical handlers on close_tishi.
+                // The close listener is replaced each time the popup is shown, so handlers do not
+                // stack on close_tishi.
+                FindGameObject.FindChild(SignIn, "close_tishi").GetComponent<Button>().onClick.RemoveAllListeners();
                 FindGameObject.FindChild(SignIn, "close_tishi").GetComponent<Button>().onClick.AddListener(() =>
                 {
                     SignIn.gameObject.SetActive(false);
@@ -255,27 +259,31 @@ public class Task_day : MonoBehaviour {
         }, "TEXT");
     }
     /// <summary>
-    /// The claimed sprite is shown before the server replies; if the request fails the button keeps
-    /// that sprite until the panel is opened again.
+    /// The claimed sprite is shown and the listener removed before the server replies, so a second
+    /// tap sends nothing; if the request fails the button keeps that sprite until the panel is
+    /// opened again.
     /// </summary>
     private void RightBtn_mess_fun(int task_id, string goods_number, string task_name) {
+        RightBtn_mess.onClick.RemoveAllListeners();
         RightBtn_mess.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/geted");
-        send_task_data(task_id, goods_number, task_name);
+        send_task_data(task_id, goods_number, task_name, Text_reward_type_1.text);
     }
 
     private void RightBtn_void_fun(int task_id, string goods_number, string task_name) {
+        RightBtn_void.onClick.RemoveAllListeners();
         RightBtn_void.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/geted");
-        send_task_data(task_id, goods_number, task_name);
+        send_task_data(task_id, goods_number, task_name, Text_reward_type_2.text);
     }
     private void RightBtn_video_fun(int task_id, string goods_number, string task_name) {
+        RightBtn_video.onClick.RemoveAllListeners();
         RightBtn_video.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/geted");
-        send_task_data(task_id, goods_number, task_name);
+        send_task_data(task_id, goods_number, task_name, Text_reward_type_3.text);
     }
     /// <summary>
     /// Claims the reward for one task id; on success hides this panel and reuses the SignIn popup
-    /// with a claim title and the goods amount.
+    /// with a claim title and the goods amount in the slot's reward type.
     /// </summary>
-    private void send_task_data(int task_id, string goods_number, string task_name) {
+    private void send_task_data(int task_id, string goods_number, string task_name, string reward_type) {
         HttpHelper.Request(this, web_api.user_task_day_exe, HttpHelper.MethodType.GET, mainstart.sign_data_ret.user_task_day_exe(task_id.ToString()), (value) =>
         {
             user_task_day_exe result = (user_task_day_exe)Newtonsoft.Json.JsonConvert.DeserializeObject(value.ToString(), typeof(user_task_day_exe));
@@ -286,7 +294,8 @@ public class Task_day : MonoBehaviour {
                 gameObject.SetActive(false);
                 SignIn.gameObject.SetActive(true);
                 FindGameObject.FindChild(SignIn, "signln_tittle").GetComponent<Text>().text = "领取任务奖励成功";
-                FindGameObject.FindChild(SignIn, "group_values_one").GetComponent<Text>().text = "元宝 + " + goods_number;
+                FindGameObject.FindChild(SignIn, "group_values_one").GetComponent<Text>().text = reward_type + " + " + goods_number;
+                FindGameObject.FindChild(SignIn, "close_tishi").GetComponent<Button>().onClick.RemoveAllListeners();
                 FindGameObject.FindChild(SignIn, "close_tishi").GetComponent<Button>().onClick.AddListener(() =>
                  {
                      SignIn.gameObject.SetActive(false);
