@@ -156,8 +156,10 @@ public class GamePieceTests : SceneTest
         EngineHost.Frame();
         Assert.True(guide == null);
         Assert.Empty(mainstart.start_point_stop);
-        Until(() => other.transform.position == other.mTargetPos_point);
-        Assert.Equal(new Vector3(4f, 1f, 0f), own.transform.position);
+        // both legs flown; the landing height (the piece touching the ground box) is kept
+        Until(() => other.transform.position.x == other.mTargetPos_point.x);
+        Assert.Equal(4f, own.transform.position.x);
+        Assert.InRange(own.transform.position.y, 1.5f, 1.6f);
         Assert.False(own.GetComponent<AudioSource>().isPlaying);
 
         Assert.False(own.pland_show_bit.activeSelf);

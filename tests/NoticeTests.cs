@@ -36,6 +36,7 @@ public class NoticeTests : SceneTest
         Assert.Equal("Canvas_play_room_ui", Jump_date_all.Instance_data.scenes_name);
         Assert.True(profile.activeSelf);
         Assert.False(room.activeSelf);
+        mainstart.gondaon_onlien = true;   // the other notice still shows
         Until(() => notice.transform.localPosition.x < 258f);
         EngineHost.Frames(5);
         float x = notice.transform.localPosition.x;
@@ -86,6 +87,8 @@ public class NoticeTests : SceneTest
         Assert.True(overlay.GetComponent<AudioSource>().isPlaying);
         holder.SetActive(false);
         holder.SetActive(true);
-        Assert.Equal(2, holder.transform.childCount);
+        EngineHost.Frame();
+        Assert.Equal(1, holder.transform.childCount);
+        Assert.NotSame(overlay, holder.transform.GetChild(0));
     }
 }

@@ -122,7 +122,7 @@ public class RZTests : SceneTest
             Check(rz.bindPhoneNumbers_btn, rz.Image_bindPhoneNumbers, s % 2 == 0 ? "未绑定" : "已绑定", s % 2 == 0 ? on : off,
                 s % 2 == 0 ? "Canvas_RZ_PhoneNumbers" : "Canvas_RZ");
             int refusals = rz.GetComponentsInChildren<Text>().Length;
-            Check(rz.RZ_love_btn, rz.Image_love_rz, host[s], on, "Canvas_RZ");
+            Check(rz.RZ_love_btn, rz.Image_love_rz, host[s], s == 2 ? off : on, "Canvas_RZ");
             Assert.Equal(refusals + (s % 2 == 1 ? 1 : 0), rz.GetComponentsInChildren<Text>().Length);
             Assert.False(rz.show_sub_love_rz.activeSelf);
         }

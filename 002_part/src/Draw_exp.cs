@@ -74,7 +74,7 @@ public class Draw_exp : MonoBehaviour
     private void Update()
     {
         //如果手机用户按设备返回键
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             back_MyComein();
         }

@@ -227,7 +227,7 @@ public class RZ : MonoBehaviour {
                         Image_love_rz.onClick.RemoveAllListeners ();
                     } else if (aa.data.love_audi == 2) {
                         text_RZ_RZ.text = "认证成功";
-                        text_RZ_RZ.color = onColor;
+                        text_RZ_RZ.color = offColor;
                         Image_love_rz.onClick.RemoveAllListeners ();
                     }
                 } else if (aa.code == 300) {
@@ -248,7 +248,7 @@ public class RZ : MonoBehaviour {
 
     void Update () {
         //返回键
-        if (Input.GetKey (KeyCode.Escape)) {
+        if (Input.GetKeyDown (KeyCode.Escape)) {
             jump_BackBtn ();
         }
 

@@ -23,6 +23,9 @@ public class buy_role_mangs : MonoBehaviour
 
 	public InputField inputField;
 
+	// Counts list requests; only the newest one's reply fills the list.
+	private int role_request;
+
 	private void Start()
 	{
 		this.on_check_duihuang.onClick.AddListener(new UnityAction(this.on_check_duihuang_fun));
@@ -90,10 +93,15 @@ public class buy_role_mangs : MonoBehaviour
 				UnityEngine.Object.Destroy(this.per_tr_cp.GetChild(i).gameObject);
 			}
 		}
-		// The callback runs after the request returns, so quick tab switches can add cards from
-		// more than one response.
+		// The callback runs after the request returns; a reply overtaken by a later tab switch
+		// adds nothing.
+		int request = ++this.role_request;
 		HttpHelper.Request(this, web_api.game_user_have_role, HttpHelper.MethodType.GET, mainstart.sign_data_ret.form_room_list(user_data.userid.ToString()), delegate(object value)
 		{
+			if (request != this.role_request)
+			{
+				return;
+			}
 			role_base_have role_base_have = (role_base_have)JsonConvert.DeserializeObject(value.ToString(), typeof(role_base_have));
 			if (role_base_have.code == 200)
 			{
@@ -184,8 +192,13 @@ public class buy_role_mangs : MonoBehaviour
 		}
 		// Lists roles for sale filtered by sex: "0" female, "1" male, matching role_sex in the
 		// label.
+		int request = ++this.role_request;
 		HttpHelper.Request(this, web_api.game_base_role, HttpHelper.MethodType.GET, mainstart.sign_data_ret.role_base_list(sex_int), delegate(object value)
 		{
+			if (request != this.role_request)
+			{
+				return;
+			}
 			role_base_have role_base_have = (role_base_have)JsonConvert.DeserializeObject(value.ToString(), typeof(role_base_have));
 			if (role_base_have.code == 200)
 			{

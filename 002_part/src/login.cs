@@ -119,7 +119,8 @@ public class login : MonoBehaviour
             // Only the string code "200" moves on; any other reply leaves the screen as it is.
             if (mainstart.results != null && mainstart.results.code == "200")//登录成功转页面
             {
-
+                // Online again: the offline retries stop.
+                CancelInvoke("ad_newwork");
                 // Local head data is read before the display texts are requested.
                 GameData_head head = new GameData_head();
                 head.read_xml();

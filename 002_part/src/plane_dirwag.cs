@@ -60,7 +60,8 @@ public class plane_dirwag : MonoBehaviour
         // one step per frame.
         if (point_one==0&&walk_run() == false)
         {
-            mTargetPos = mTargetPos_point;
+            // A piece that landed on the first leg keeps its landing height on the second.
+            mTargetPos = new Vector3(mTargetPos_point.x, floor ? mTargetPos.y : mTargetPos_point.y, mTargetPos_point.z);
             transform.LookAt(mTargetPos);
             point_one = 1;
             if (mainstart.start_point_stop != null && mainstart.start_point_stop.Count>0)

@@ -21,6 +21,7 @@ public class rightonline : MonoBehaviour
 	{
 		Jump_date_all.Instance_data.userid = Convert.ToInt32(userid);
 		Jump_date_all.Instance_data.scenes_name = mainstart.ret_canvase_act_name();
+		mainstart.gondaon_onlien=false;
 		Destroy(this.gameObject);
         mainstart.swich_canvase_data(Canvas_def.Canvas_my_data);
 	}

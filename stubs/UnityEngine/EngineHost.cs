@@ -303,6 +303,10 @@ namespace UnityEngine
         {
             lock (sync) invokes.Add(new InvokeEntry { mb = mb, name = name, due = now + time - 1e-6, rate = rate });
         }
+        internal static void CancelInvoke(MonoBehaviour mb, string name)
+        {
+            lock (sync) invokes.RemoveAll(e => e.mb == mb && e.name == name);
+        }
         static void RunInvokes()
         {
             for (int guard = 0; guard < 1000; guard++)

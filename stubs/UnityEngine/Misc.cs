@@ -45,6 +45,8 @@ namespace UnityEngine
         }
         internal static void ResetKeys() { lock (held) held.Clear(); }
         public static bool GetKey(KeyCode key) { lock (held) return held.ContainsKey(key); }
+        /// <summary>True only in the frame the key went down.</summary>
+        public static bool GetKeyDown(KeyCode key) { lock (held) return held.TryGetValue(key, out int f) && f == ThisFrame; }
     }
 
     public enum RuntimePlatform

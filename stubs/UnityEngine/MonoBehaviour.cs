@@ -36,6 +36,7 @@ namespace UnityEngine
             if (repeatRate <= 0f) throw new UnityException("Invoke repeat rate has to be larger than 0.00001F");
             EngineHost.AddInvoke(this, methodName, time, repeatRate);
         }
+        public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
     }
 
     public class YieldInstruction { }
