@@ -38,12 +38,15 @@ public static class HttpHelper
         if (!string.IsNullOrEmpty(uwr.error))
         {
             Debug.Log("请求失败: " + url + " " + uwr.error);
+            uwr.Dispose();
             yield break;
         }
+        string text = uwr.downloadHandler.text;
+        uwr.Dispose();
         // "TEXT" is the only reply type the screens ask for.
         if (callback != null)
         {
-            callback(uwr.downloadHandler.text);
+            callback(text);
         }
     }
 }

@@ -240,6 +240,7 @@ public class mainstart
         {
             Debug.Log("图片下载失败: " + url + " " + uwr.error);
         }
+        uwr.Dispose();
     }
 
     /// <summary>
