@@ -7,6 +7,7 @@ public class Calling_load : MonoBehaviour
 	{
 
 	}
+
 	private GameObject obj_textPref;
 	/// <summary>
 	/// This runs on every enable, so each enable adds a Calling_group_show instance under this
