@@ -36,7 +36,7 @@ public class ImgFitter : MonoBehaviour
         }
         int texWidth = raw.texture.width;
         int texHeight = (int)(raw.texture.height * factor);
-        float texFactor = ((float)texWidth / (float)texHeight);
+        float texFactor = ((float)texWidth / texHeight);
         Vector2 imgSize;        
         // The side that allows less scaling sets the size. For example, a 400x400 box with a
         // 640x360 texture gives 400x225.

@@ -81,8 +81,6 @@ public class login : MonoBehaviour
             string pic_urla = mainstart.PathForFile("index_start.png", "Start_Pic");
             if (File.Exists(pic_urla))
             {
-                FileInfo fileInfo = new FileInfo(pic_urla);
-                long len_pic = fileInfo.Length;
                 image_load.texture = mainstart.GetNativeFile(pic_urla, 300, 300);
             }
         }
