@@ -45,10 +45,10 @@ public class load_show_sock : MonoBehaviour
 	private void Update()
 	{
 		// Taken and cleared in one step, so a text the receive thread sets meanwhile is kept.
-		string text = Interlocked.Exchange(ref message_info, string.Empty);
-		if (text.Length > 0)
+		string info = Interlocked.Exchange(ref message_info, string.Empty);
+		if (info.Length > 0)
 		{
-			mainstart.show_messagebox(mainstart.ret_canvase_act_name_obj().gameObject, text);
+			mainstart.show_messagebox(mainstart.ret_canvase_act_name_obj().gameObject, info);
 		}
 	}
 
@@ -96,10 +96,10 @@ public class load_show_sock : MonoBehaviour
 	{
 		while (clientSocket.Connected)
 		{
-			byte[] array = new byte[10240];
+			byte[] buffer = new byte[10240];
 			try
 			{
-				int count = clientSocket.Receive(array, 0, array.Length, SocketFlags.None, out showcode);
+				int count = clientSocket.Receive(buffer, 0, buffer.Length, SocketFlags.None, out showcode);
 				if (showcode != SocketError.Success)
 				{
 					close_socke();
@@ -107,8 +107,8 @@ public class load_show_sock : MonoBehaviour
 				}
 				// Only the bytes read are decoded; the decoder keeps a character split across two
 				// reads until its other bytes arrive.
-				char[] chars = new char[array.Length];
-				Message_Ent = new string(chars, 0, utf8_decoder.GetChars(array, 0, count, chars, 0));
+				char[] chars = new char[buffer.Length];
+				Message_Ent = new string(chars, 0, utf8_decoder.GetChars(buffer, 0, count, chars, 0));
 				Message += Message_Ent;
 				// An empty read is the peer closing the link, so the socket is closed and the
 				// receive thread ends.
@@ -137,16 +137,15 @@ public class load_show_sock : MonoBehaviour
 							if (Message_two.IndexOf("α") > -1 && Message_two.IndexOf("γ") > -1)
 							{
 								// A frame has the form α|userid|type|message|γ, as built by
-								// SendMessage_All, so a well-formed frame splits into five fields with
+								// Build_Frame, so a well-formed frame splits into five fields with
 								// the markers at index 0 and 4.
-								string[] array2 = Message_two.Split('|');
-								string obj = array2[0];
-								_ = array2[1].Split('-')[0];
-								string text2 = array2[4];
+								string[] fields = Message_two.Split('|');
+								string start_mark = fields[0];
+								string end_mark = fields[4];
 								// Only frames whose outer fields are exactly the start and end markers
 								// are dispatched; a message body containing '|' shifts the fields and
 								// the frame is dropped.
-								if (obj == "α" && text2 == "γ")
+								if (start_mark == "α" && end_mark == "γ")
 								{
 									Sp_Smessage(Message_two, Jump_date_all.Instance_data.service_ip);
 									Message_two = null;
@@ -190,7 +189,6 @@ public class load_show_sock : MonoBehaviour
 	{
 		string[] array = messages.Split('|');
 		string text = array[2];
-		string text2 = array[1];
 		string text3 = array[3];
 		if (text == null)
 		{
@@ -224,15 +222,15 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "WIN":
 		{
-			string[] array4 = text3.Split(',');
-			send_accpet_text item4 = new send_accpet_text
+			string[] parts = text3.Split(',');
+			send_accpet_text win_item = new send_accpet_text
 			{
-				userid = array4[2],
-				message_uid = array4[0],
-				back_service_state = array4[1]
+				userid = parts[2],
+				message_uid = parts[0],
+				back_service_state = parts[1]
 			};
-			mainstart.win_item_show.Add(item4);
-			mainstart.win_item_start.Add(array4[2]);
+			mainstart.win_item_show.Add(win_item);
+			mainstart.win_item_start.Add(parts[2]);
 			mainstart.lev_win_get_item_bool = true;
 			mainstart.point_start = true;
 			break;
@@ -305,33 +303,33 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "QUPLAY":
 		{
-			string[] array8 = text3.Split('-');
+			string[] parts = text3.Split('-');
 			// Payload must be name-url-volume-flag; a name or url containing '-' changes the count
 			// and the whole message is ignored.
-			if (array8.Length != 4)
+			if (parts.Length != 4)
 			{
 				return;
 			}
-			if (array8[2].Length > 0)
+			if (parts[2].Length > 0)
 			{
-				mainstart.play_music_soumd_number = (float)Convert.ToDouble(array8[2]);
+				mainstart.play_music_soumd_number = (float)Convert.ToDouble(parts[2]);
 			}
-			mainstart.play_music_url = array8[1];
-			mainstart.play_music_name = array8[0];
-			if (array8[3].Length > 0)
+			mainstart.play_music_url = parts[1];
+			mainstart.play_music_name = parts[0];
+			if (parts[3].Length > 0)
 			{
-				mainstart.musi_Btn_pay_sound_close = Convert.ToBoolean(array8[3]);
+				mainstart.musi_Btn_pay_sound_close = Convert.ToBoolean(parts[3]);
 			}
 			mainstart.play_room_bit_url = true;
 			break;
 		}
 		case "PLAY":
 		{
-			string[] array7 = text3.Split(',');
-			mainstart.play_music_int = Convert.ToInt32(array7[0]);
-			mainstart.play_music_time = (float)Convert.ToDouble(array7[1]);
+			string[] parts = text3.Split(',');
+			mainstart.play_music_int = Convert.ToInt32(parts[0]);
+			mainstart.play_music_time = (float)Convert.ToDouble(parts[1]);
 			// A third comma field, whatever its value, sets py_gamemus_f.
-			if (array7.Length == 3)
+			if (parts.Length == 3)
 			{
 				mainstart.py_gamemus_f = true;
 			}
@@ -357,38 +355,38 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "A7":
 		{
-			string[] array10 = text3.Split('-');
-			if (array10[0] == "200")
+			string[] parts = text3.Split('-');
+			if (parts[0] == "200")
 			{
 				mainstart.mac_up_bit = true;
-				mainstart.weiz_shang_mac.Add(Convert.ToInt32(array10[1]));
+				mainstart.weiz_shang_mac.Add(Convert.ToInt32(parts[1]));
 				message_info = "成功";
 			}
-			else if (array10[0] == "201")
+			else if (parts[0] == "201")
 			{
 				message_info = "参数个数不对";
 			}
-			else if (array10[0] == "202")
+			else if (parts[0] == "202")
 			{
 				message_info = "格式错误";
 			}
-			else if (array10[0] == "203")
+			else if (parts[0] == "203")
 			{
 				message_info = "上麦方式错误";
 			}
-			else if (array10[0] == "204")
+			else if (parts[0] == "204")
 			{
 				message_info = "麦上有人";
 			}
-			else if (array10[0] == "205")
+			else if (parts[0] == "205")
 			{
 				message_info = "用户不在线";
 			}
-			else if (array10[0] == "206")
+			else if (parts[0] == "206")
 			{
 				message_info = "不是管理员或房主";
 			}
-			else if (array10[0] == "209")
+			else if (parts[0] == "209")
 			{
 				message_info = "麦被锁";
 			}
@@ -408,22 +406,22 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "S4":
 		{
-			string[] array6 = text3.Split('-');
+			string[] parts = text3.Split('-');
 			// Exactly eight dash-separated fields with status 200 are required; fields 5 and 6 are
 			// not read.
-			if (array6.Length != 8 || !(array6[0] == "200"))
+			if (parts.Length != 8 || !(parts[0] == "200"))
 			{
 				return;
 			}
-			room_in_calss item5 = new room_in_calss
+			room_in_calss room_user = new room_in_calss
 			{
-				Userid = array6[1],
-				UserName = array6[2],
-				user_pic = array6[4],
-				user_in_room = array6[3],
-				user_sex = array6[7]
+				Userid = parts[1],
+				UserName = parts[2],
+				user_pic = parts[4],
+				user_in_room = parts[3],
+				user_sex = parts[7]
 			};
-			mainstart.room_list_come_in.Add(item5);
+			mainstart.room_list_come_in.Add(room_user);
 			break;
 		}
 		case "S5":
@@ -446,27 +444,27 @@ public class load_show_sock : MonoBehaviour
 		}
 		case "GIFTM":
 		{
-			string[] array5 = text3.Split('-');
-			if (array5.Length != 2)
+			string[] parts = text3.Split('-');
+			if (parts.Length != 2)
 			{
 				return;
 			}
-			mainstart.update_gift_state_accpet(array5[0], array5[1]);
+			mainstart.update_gift_state_accpet(parts[0], parts[1]);
 			send_back_sock_info send_back_sock_info = new send_back_sock_info();
-			send_back_sock_info.message_id = array5[1];
+			send_back_sock_info.message_id = parts[1];
 			// Codes 300, 316 and 307 get their own text; any other code is reported as a failure
 			// with the generic text at index 44. Only 300 marks the send as successful.
-			if (array5[0] == "300")
+			if (parts[0] == "300")
 			{
 				message_info = mainstart.show_exp_app[42];
 				send_back_sock_info.send_bit = true;
 			}
-			else if (array5[0] == "316")
+			else if (parts[0] == "316")
 			{
 				send_back_sock_info.send_bit = false;
 				message_info = mainstart.show_exp_app[40];
 			}
-			else if (array5[0] == "307")
+			else if (parts[0] == "307")
 			{
 				send_back_sock_info.send_bit = false;
 				message_info = mainstart.show_exp_app[43];
@@ -483,57 +481,57 @@ public class load_show_sock : MonoBehaviour
 		}
 		case "GIFTMBAG":
 		{
-			string[] array11 = text3.Split('-');
-			if (array11.Length != 2)
+			string[] parts = text3.Split('-');
+			if (parts.Length != 2)
 			{
 				return;
 			}
-			mainstart.update_gift_state_accpet(array11[0], array11[1]);
-			send_back_sock_info send_back_sock_info2 = new send_back_sock_info();
-			send_back_sock_info2.message_id = array11[1];
-			if (array11[0] == "300")
+			mainstart.update_gift_state_accpet(parts[0], parts[1]);
+			send_back_sock_info send_back_sock_info = new send_back_sock_info();
+			send_back_sock_info.message_id = parts[1];
+			if (parts[0] == "300")
 			{
 				message_info = mainstart.show_exp_app[42];
-				send_back_sock_info2.send_bit = true;
+				send_back_sock_info.send_bit = true;
 			}
-			else if (array11[0] == "316")
+			else if (parts[0] == "316")
 			{
-				send_back_sock_info2.send_bit = false;
+				send_back_sock_info.send_bit = false;
 				message_info = mainstart.show_exp_app[40];
 			}
-			else if (array11[0] == "307")
+			else if (parts[0] == "307")
 			{
-				send_back_sock_info2.send_bit = false;
+				send_back_sock_info.send_bit = false;
 				message_info = "背包不足";
 			}
-			else if (array11[0] == "308")
+			else if (parts[0] == "308")
 			{
-				send_back_sock_info2.send_bit = false;
+				send_back_sock_info.send_bit = false;
 				message_info = "没有此礼物";
 			}
 			else
 			{
 				message_info = mainstart.show_exp_app[44];
-				send_back_sock_info2.send_bit = false;
+				send_back_sock_info.send_bit = false;
 			}
-			send_back_sock_info2.accpet_info = message_info;
+			send_back_sock_info.accpet_info = message_info;
 			// The bag-gift result is queued under the code "GIFTM", the same code used by the
 			// plain gift reply.
-			send_back_sock_info2.code = "GIFTM";
-			mainstart.send_sock_info.Add(send_back_sock_info2);
+			send_back_sock_info.code = "GIFTM";
+			mainstart.send_sock_info.Add(send_back_sock_info);
 			break;
 		}
 		case "M34":
 		{
 			Debug.Log(text3);
-			string[] array12 = text3.Split(':');
-			if (array12.Length != 2)
+			string[] parts = text3.Split(':');
+			if (parts.Length != 2)
 			{
 				return;
 			}
 			user_bag_number user_bag_number = new user_bag_number();
-			user_bag_number.giftid = Convert.ToInt32(array12[0]);
-			user_bag_number.number = Convert.ToInt32(array12[1]);
+			user_bag_number.giftid = Convert.ToInt32(parts[0]);
+			user_bag_number.number = Convert.ToInt32(parts[1]);
 			mainstart.user_bag_accpet_number.Add(user_bag_number);
 			break;
 		}
@@ -579,30 +577,30 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "FIREDELE":
 		{
-			string[] array9 = text3.Split('-');
-			if (array9.Length != 2)
+			string[] parts = text3.Split('-');
+			if (parts.Length != 2)
 			{
 				return;
 			}
-			fire_dele item6 = new fire_dele
+			fire_dele dele_item = new fire_dele
 			{
-				eff_id = Convert.ToInt32(array9[0]),
-				userid = Convert.ToInt32(array9[1])
+				eff_id = Convert.ToInt32(parts[0]),
+				userid = Convert.ToInt32(parts[1])
 			};
-			mainstart.dele_one.Add(item6);
+			mainstart.dele_one.Add(dele_item);
 			break;
 		}
 		case "ROLENOW":
 		{
-			string[] array13 = text3.Split('-');
+			string[] parts = text3.Split('-');
 			// A first field of "0" means there is nothing to add.
-			if (array13[0] != "0")
+			if (parts[0] != "0")
 			{
 				room_in_calss room_in_calss = new room_in_calss();
-				room_in_calss.user_in_room = array13[0];
-				room_in_calss.Userid = array13[1];
-				room_in_calss.user_pic = array13[2];
-				room_in_calss.UserName = array13[3];
+				room_in_calss.user_in_room = parts[0];
+				room_in_calss.Userid = parts[1];
+				room_in_calss.user_pic = parts[2];
+				room_in_calss.UserName = parts[3];
 				mainstart.run_role_list.Add(room_in_calss);
 			}
 			break;
@@ -626,27 +624,27 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "DWIN":
 		{
-			string[] array3 = text3.Split(',');
-			send_accpet_text item3 = new send_accpet_text
+			string[] parts = text3.Split(',');
+			send_accpet_text win_item = new send_accpet_text
 			{
-				userid = array3[1],
-				message_uid = array3[0]
+				userid = parts[1],
+				message_uid = parts[0]
 			};
-			mainstart.win_item_show.Add(item3);
+			mainstart.win_item_show.Add(win_item);
 			mainstart.lev_win_get_item_bool = true;
 			break;
 		}
 		case "LOST":
 		{
-			string[] array2 = text3.Split(',');
-			send_accpet_text item2 = new send_accpet_text
+			string[] parts = text3.Split(',');
+			send_accpet_text lost_item = new send_accpet_text
 			{
-				userid = array2[1],
-				message_uid = array2[0]
+				userid = parts[1],
+				message_uid = parts[0]
 			};
-			mainstart.lost_item_show.Add(item2);
+			mainstart.lost_item_show.Add(lost_item);
 			mainstart.lev_lost_get_item_bool = true;
-			mainstart.win_item_start.Add(array2[1]);
+			mainstart.win_item_start.Add(parts[1]);
 			mainstart.point_start = true;
 			break;
 		}
@@ -673,14 +671,14 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "EFFSHOW":
 		{
-			List<send_eff_time> list2 = JsonConvert.DeserializeObject<List<send_eff_time>>(text3);
-			if (list2 == null || list2.Count <= 0)
+			List<send_eff_time> list = JsonConvert.DeserializeObject<List<send_eff_time>>(text3);
+			if (list == null || list.Count <= 0)
 			{
 				return;
 			}
-			for (int k = 0; k < list2.Count; k++)
+			for (int k = 0; k < list.Count; k++)
 			{
-				mainstart.duizhang_eff_data.Add(list2[k]);
+				mainstart.duizhang_eff_data.Add(list[k]);
 			}
 			break;
 		}
@@ -712,40 +710,40 @@ public class load_show_sock : MonoBehaviour
 			break;
 		case "GAMEWINSJB":
 		{
-			string[] array14 = text3.Split('-');
-			if (array14.Length != 2)
+			string[] parts = text3.Split('-');
+			if (parts.Length != 2)
 			{
 				return;
 			}
 			gest_user_quang gest_user_quang = new gest_user_quang();
-			gest_user_quang.scissor_number = Convert.ToInt32(array14[0]);
-			gest_user_quang.food_pic = array14[1];
+			gest_user_quang.scissor_number = Convert.ToInt32(parts[0]);
+			gest_user_quang.food_pic = parts[1];
 			mainstart.ges_shituo.Add(gest_user_quang);
 			break;
 		}
 		case "GMMEWINRESTONE":
 		{
-			game_win_SJB item7 = JsonConvert.DeserializeObject<game_win_SJB>(text3);
-			mainstart.game_win_SJB_rest_one.Add(item7);
+			game_win_SJB win_sjb = JsonConvert.DeserializeObject<game_win_SJB>(text3);
+			mainstart.game_win_SJB_rest_one.Add(win_sjb);
 			break;
 		}
 		case "GMMEWINREST":
 		{
-			game_win_SJB item8 = JsonConvert.DeserializeObject<game_win_SJB>(text3);
-			mainstart.game_win_SJB_rest.Add(item8);
-			mainstart.game_win_SJB_rest_one.Add(item8);
+			game_win_SJB win_sjb = JsonConvert.DeserializeObject<game_win_SJB>(text3);
+			mainstart.game_win_SJB_rest.Add(win_sjb);
+			mainstart.game_win_SJB_rest_one.Add(win_sjb);
 			break;
 		}
 		case "GAMEWINFOODGET":
 		{
-			game_win_SJB item9 = JsonConvert.DeserializeObject<game_win_SJB>(text3);
-			mainstart.game_winget_food_one.Add(item9);
+			game_win_SJB win_sjb = JsonConvert.DeserializeObject<game_win_SJB>(text3);
+			mainstart.game_winget_food_one.Add(win_sjb);
 			break;
 		}
 		case "GAMEWINFOODGETUSER":
 		{
-			game_win_SJB item = JsonConvert.DeserializeObject<game_win_SJB>(text3);
-			mainstart.game_winget_food_userall.Add(item);
+			game_win_SJB win_sjb = JsonConvert.DeserializeObject<game_win_SJB>(text3);
+			mainstart.game_winget_food_userall.Add(win_sjb);
 			break;
 		}
 		case "A10":
@@ -826,7 +824,7 @@ public class load_show_sock : MonoBehaviour
 		}
 	}
 
-	private string SendMessage_All(string userid, string type, string message)
+	private string Build_Frame(string userid, string type, string message)
 	{
 		// Wraps the fields with the α and γ markers and '|' separators that Accept_Star expects;
 		// none of the fields is escaped.
@@ -842,7 +840,7 @@ public class load_show_sock : MonoBehaviour
 		bool result = false;
 		try
 		{
-			byte[] bytes = Encoding.UTF8.GetBytes(SendMessage_All(userid, type, message));
+			byte[] bytes = Encoding.UTF8.GetBytes(Build_Frame(userid, type, message));
 			clientSocket.Send(bytes);
 			result = true;
 		}
