@@ -31,18 +31,18 @@ public class bullet_bao_tianjiang : MonoBehaviour
 		}
 		// Half the flight time: horizontal distance over speed, halved. For a distance of 20 at
 		// speed 2 that is 5 seconds to the apex.
-		float num = Vector3.Distance(base.transform.position, this.target) / this.speed / 2f;
+		float half_flight_time = Vector3.Distance(base.transform.position, this.target) / this.speed / 2f;
 		// Upward launch speed chosen so gravity brings it to zero at the apex (0.8 * 5 = 4),
 		// making the arc symmetric.
-		this.verticalSpeed = this.g * num;
+		this.verticalSpeed = this.g * half_flight_time;
 		base.transform.LookAt(this.target);
 		// Pitch of the launch velocity, converted from radians to degrees on the next line.
-		double num2 = Math.Atan((double)(this.verticalSpeed / this.speed));
-		this.angle = (float)(57.29577951308232 * num2);
+		double pitch_radians = Math.Atan(this.verticalSpeed / this.speed);
+		this.angle = (float)(57.29577951308232 * pitch_radians);
 		base.transform.eulerAngles = new Vector3(-this.angle, base.transform.eulerAngles.y, base.transform.eulerAngles.z);
 		// Pitch changes linearly so the nose passes level at the apex and points down by the same
 		// angle on landing.
-		this.angleSpeed = this.angle / num;
+		this.angleSpeed = this.angle / half_flight_time;
 		this.moveDirection = this.target - base.transform.position;
 		this.play_start = base.gameObject.AddComponent<AudioSource>();
 		if (mainstart.sound_clip_daodan != null && mainstart.music_number_set_effsound > 0f)
@@ -92,59 +92,59 @@ public class bullet_bao_tianjiang : MonoBehaviour
 			this.add_baozh();
 			// Each plane part sits at a fixed depth under the object holding plane_dirwag, two
 			// parents here and three for airfoil_BR4.
-			string text = other.transform.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
+			string plane_userid = other.transform.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
 			// The leading digit tells the server which plane part was hit: 1 cockpit, 2 and 3
 			// containers, 4 wing.
-			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "1-" + text + "-" + base.gameObject.name);
+			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "1-" + plane_userid + "-" + base.gameObject.name);
 			return;
 		}
 		if (other.gameObject.name == "Container2")
 		{
 			this.add_baozh();
-			string text2 = other.transform.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
-			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "2-" + text2 + "-" + base.gameObject.name);
+			string plane_userid = other.transform.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
+			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "2-" + plane_userid + "-" + base.gameObject.name);
 			return;
 		}
 		if (other.gameObject.name == "Container3")
 		{
 			this.add_baozh();
-			string text3 = other.transform.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
-			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "3-" + text3 + "-" + base.gameObject.name);
+			string plane_userid = other.transform.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
+			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "3-" + plane_userid + "-" + base.gameObject.name);
 			return;
 		}
 		if (other.gameObject.name == "airfoil_BR4")
 		{
 			this.add_baozh();
-			string text4 = other.transform.parent.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
-			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "4-" + text4 + "-" + base.gameObject.name);
+			string plane_userid = other.transform.parent.parent.parent.GetComponent<plane_dirwag>().userid.ToString();
+			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "PLANFIRE", "4-" + plane_userid + "-" + base.gameObject.name);
 			return;
 		}
 		if (other.tag == "you_play" || other.tag == "me_play")
 		{
-			int num = mainstart.game_type_weizhi(other.name);
-			int num2 = mainstart.game_type_weizhi(base.gameObject.name);
-			bool flag = false;
+			int target_kind = mainstart.game_type_weizhi(other.name);
+			int bullet_kind = mainstart.game_type_weizhi(base.gameObject.name);
+			bool opposite_sides = false;
 			// A hit counts only between opposite sides: target kind 2-4 with projectile kind above
 			// 4, or the reverse.
-			if (num > 1 && num < 5 && num2 > 4)
+			if (target_kind > 1 && target_kind < 5 && bullet_kind > 4)
 			{
-				flag = true;
+				opposite_sides = true;
 			}
-			else if (num > 4 && num2 > 1 && num2 < 5)
+			else if (target_kind > 4 && bullet_kind > 1 && bullet_kind < 5)
 			{
-				flag = true;
+				opposite_sides = true;
 			}
-			string[] array = other.name.Split(new char[] { '-' });
-			string[] array2 = base.gameObject.name.Split(new char[] { '-' });
+			string[] target_parts = other.name.Split('-');
+			string[] bullet_parts = base.gameObject.name.Split('-');
 			// Names with three dash-separated parts compare only their first part, so a projectile
 			// never hits its own shooter.
-			if (array.Length == 3 && array2.Length == 3 && flag && array[0] != array2[0])
+			if (target_parts.Length == 3 && bullet_parts.Length == 3 && opposite_sides && target_parts[0] != bullet_parts[0])
 			{
 				this.add_baozh();
-				load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "DIANROLEPLAN", array[0] + "-" + array2[0]);
+				load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "DIANROLEPLAN", target_parts[0] + "-" + bullet_parts[0]);
 				return;
 			}
-			if (other.name != base.gameObject.name && flag)
+			if (other.name != base.gameObject.name && opposite_sides)
 			{
 				this.add_baozh();
 				load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "DIANROLEPLAN", other.name + "-" + base.gameObject.name);
@@ -173,8 +173,7 @@ public class bullet_bao_tianjiang : MonoBehaviour
 		if (Jump_date_all.Instance_data.room_type == "84")
 		{
 			load_show_sock.Instance_data.Send_Message(user_data.userid.ToString() + "-0", "DELEFFSHOW", this.send_userid.ToString() + "-" + this.eff_id.ToString() + "-" + this.number.ToString());
-			string item = this.send_userid.ToString() + "-" + this.eff_id.ToString() + "-" + this.number.ToString();
-			mainstart.dele_eff_all.Add(item);
+			mainstart.dele_eff_all.Add(this.send_userid.ToString() + "-" + this.eff_id.ToString() + "-" + this.number.ToString());
 		}
 		UnityEngine.Object.Destroy(base.gameObject);
 	}

@@ -111,22 +111,22 @@ public class buy_role_mangs : MonoBehaviour
 					role_user one = role_base_have.data[i];
 					// obj_show is the card template; it is hidden on success and shown alone when
 					// the response code is not 200.
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.obj_show);
-					gameObject.name = one.user_role_id.ToString();
-					gameObject.transform.SetParent(this.per_tr_cp, false);
-					gameObject.SetActive(true);
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>(one.role_load_addres));
-					UnityEngine.Object.Destroy(gameObject2.GetComponent<Play_game_role>());
-					gameObject2.name = one.role_id.ToString();
+					GameObject card = UnityEngine.Object.Instantiate<GameObject>(this.obj_show);
+					card.name = one.user_role_id.ToString();
+					card.transform.SetParent(this.per_tr_cp, false);
+					card.SetActive(true);
+					GameObject role_model = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>(one.role_load_addres));
+					UnityEngine.Object.Destroy(role_model.GetComponent<Play_game_role>());
+					role_model.name = one.role_id.ToString();
 					// A quaternion with w 0 and y 180; after normalisation this is a 180 degree
 					// turn about y.
-					gameObject2.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
-					gameObject2.transform.localScale = new Vector3(120f, 120f, 120f);
+					role_model.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
+					role_model.transform.localScale = new Vector3(120f, 120f, 120f);
 					// Each later model is raised 5 units, e.g. the third card sets y to -162 + 10.
-					float num = (float)(i * 5);
-					gameObject2.transform.position = new Vector3(0f, -162f + num, -78f);
-					gameObject2.transform.SetParent(gameObject.transform, false);
-					Text component = gameObject.transform.Find("Text_role_info").GetComponent<Text>();
+					float raise_y = i * 5;
+					role_model.transform.position = new Vector3(0f, -162f + raise_y, -78f);
+					role_model.transform.SetParent(card.transform, false);
+					Text component = card.transform.Find("Text_role_info").GetComponent<Text>();
 					component.text = string.Concat(new string[]
 					{
 						one.role_name,
@@ -160,21 +160,21 @@ public class buy_role_mangs : MonoBehaviour
 					// to them.
 					if (one.run_role == 1)
 					{
-						gameObject.transform.Find("Button_run_role").GetComponent<Button>().gameObject.SetActive(true);
+						card.transform.Find("Button_run_role").GetComponent<Button>().gameObject.SetActive(true);
 					}
 					else
 					{
-						Button component2 = gameObject.transform.Find("Button_norun_role").GetComponent<Button>();
-						component2.onClick.AddListener(delegate()
+						Button switch_button = card.transform.Find("Button_norun_role").GetComponent<Button>();
+						switch_button.onClick.AddListener(delegate()
 						{
 							this.show_buy_run_role(one.role_id);
 						});
-						component2.gameObject.SetActive(true);
+						switch_button.gameObject.SetActive(true);
 					}
 				}
 				// Two cards per row, 374 high; 5 roles give 374 * 2 + 374 = 1122, one row more
 				// than needed when the count is even.
-				this.per_tr_cp.GetComponent<RectTransform>().sizeDelta = new Vector2(730f, (float)(374 * (role_base_have.data.Count / 2) + 374));
+				this.per_tr_cp.GetComponent<RectTransform>().sizeDelta = new Vector2(730f, 374 * (role_base_have.data.Count / 2) + 374);
 				return;
 			}
 			this.obj_show.SetActive(true);
@@ -210,13 +210,13 @@ public class buy_role_mangs : MonoBehaviour
 					gameObject.name = one.role_id.ToString();
 					gameObject.transform.SetParent(this.per_tr_cp, false);
 					gameObject.SetActive(true);
-					GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>(one.role_load_addres));
-					UnityEngine.Object.Destroy(gameObject2.GetComponent<Play_game_role>());
-					gameObject2.name = one.role_id.ToString();
-					gameObject2.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
-					gameObject2.transform.localScale = new Vector3(120f, 120f, 120f);
-					float num = (float)(i * 5);
-					gameObject2.transform.position = new Vector3(-54f, -162f + num, -78f);
+					GameObject role_model = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>(one.role_load_addres));
+					UnityEngine.Object.Destroy(role_model.GetComponent<Play_game_role>());
+					role_model.name = one.role_id.ToString();
+					role_model.transform.localRotation = new Quaternion(0f, 180f, 0f, 0f);
+					role_model.transform.localScale = new Vector3(120f, 120f, 120f);
+					float raise_y = i * 5;
+					role_model.transform.position = new Vector3(-54f, -162f + raise_y, -78f);
 					Button component = gameObject.transform.Find("Button_buy").GetComponent<Button>();
 					component.onClick.AddListener(delegate()
 					{
@@ -228,9 +228,9 @@ public class buy_role_mangs : MonoBehaviour
 					{
 						gameObject.transform.Find("Button_skin").GetComponent<Button>().gameObject.SetActive(true);
 					}
-					gameObject2.transform.SetParent(gameObject.transform, false);
-					Text component2 = gameObject.transform.Find("Text_role_info").GetComponent<Text>();
-					component2.text = string.Concat(new string[]
+					role_model.transform.SetParent(gameObject.transform, false);
+					Text info_text = gameObject.transform.Find("Text_role_info").GetComponent<Text>();
+					info_text.text = string.Concat(new string[]
 					{
 						one.role_name,
 						"\r\n移动速度:",
@@ -241,7 +241,7 @@ public class buy_role_mangs : MonoBehaviour
 						(one.role_sex == 0) ? "女" : "男"
 					});
 				}
-				this.per_tr_cp.GetComponent<RectTransform>().sizeDelta = new Vector2(730f, (float)(374 * (role_base_have.data.Count / 2) + 374));
+				this.per_tr_cp.GetComponent<RectTransform>().sizeDelta = new Vector2(730f, 374 * (role_base_have.data.Count / 2) + 374);
 				return;
 			}
 			this.obj_show.SetActive(true);

@@ -10,14 +10,14 @@ public class com_in_dele_show : MonoBehaviour
 		if (this.PLAY_Cam != null && this.PLAY_Cam.gameObject.activeSelf)
 		{
 			Vector3 position = new Vector3(base.transform.position.x, base.transform.position.y + 3f, base.transform.position.z);
-			Vector2 vector = this.PLAY_Cam.WorldToScreenPoint(position);
+			Vector2 screen_pos = this.PLAY_Cam.WorldToScreenPoint(position);
 			// WorldToScreenPoint counts y from the bottom but GUI from the top, so y is flipped.
-			vector = new Vector2(vector.x, (float)Screen.height - vector.y);
+			screen_pos = new Vector2(screen_pos.x, Screen.height - screen_pos.y);
 			// Label size is measured from the object name, while role_name is what gets drawn.
-			Vector2 vector2 = GUI.skin.label.CalcSize(new GUIContent(base.name));
+			Vector2 label_size = GUI.skin.label.CalcSize(new GUIContent(base.name));
 			GUI.color = Color.white;
 			GUI.skin.label.fontSize = 20;
-			GUI.Label(new Rect(vector.x - vector2.x, vector.y - vector2.y + 70f, vector2.x + (float)(base.name.Length * 15), vector2.y + 30f), this.role_name);
+			GUI.Label(new Rect(screen_pos.x - label_size.x, screen_pos.y - label_size.y + 70f, label_size.x + base.name.Length * 15, label_size.y + 30f), this.role_name);
 		}
 	}
 
@@ -85,13 +85,13 @@ public class com_in_dele_show : MonoBehaviour
 
 	private bool walk_run()
 	{
-		Vector3 vector = this.mTargetPos - base.transform.position;
+		Vector3 to_target = this.mTargetPos - base.transform.position;
 		// Stops within 0.1 units of the target, since the squared distance limit is 0.01.
-		if (vector.sqrMagnitude > 0.01f)
+		if (to_target.sqrMagnitude > 0.01f)
 		{
 			// Walks at a constant 3 units per second whatever the distance.
-			vector = vector.normalized * 3f;
-			this.role_contro.Move(vector * Time.deltaTime);
+			to_target = to_target.normalized * 3f;
+			this.role_contro.Move(to_target * Time.deltaTime);
 			return true;
 		}
 		return false;
