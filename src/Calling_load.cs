@@ -8,20 +8,20 @@ public class Calling_load : MonoBehaviour
 
 	}
 
-	private GameObject obj_textPref;
+	private GameObject calling_show;
 	/// <summary>
 	/// This runs on every enable, so each enable adds a Calling_group_show instance under this
 	/// object; OnDisable removes it again, so one is shown at a time.
 	/// </summary>
 	void OnEnable()
 	{
-		obj_textPref = Instantiate(Resources.Load<GameObject>("Calling_group_show"));
-		obj_textPref.transform.SetParent(transform, false);
+		calling_show = Instantiate(Resources.Load<GameObject>("Calling_group_show"));
+		calling_show.transform.SetParent(transform, false);
 	}
 
 	void OnDisable()
 	{
-		Destroy(obj_textPref);
+		Destroy(calling_show);
 	}
 
 }

@@ -12,7 +12,7 @@ public class update_appdown : MonoBehaviour
 	public Text update_exp;
 	public Image Progressimage;
 	public Text ProgressText;
-	private string fielsanme = "";
+	private string apk_path = "";
     UnityWebRequest webreq;
 	void Start()
     {
@@ -36,17 +36,17 @@ public class update_appdown : MonoBehaviour
 			ProgressText.text = string.Format("下载进度:{0:F}%", webreq.downloadProgress * 100);//显示进度
 			Progressimage.fillAmount = webreq.downloadProgress;//设置显示的百分比
 		}
-		if(instart_app && fielsanme.Length>1)
+		if(install_ready && apk_path.Length>1)
 		{//调用安装程序去安装
-			instart_app=false;
+			install_ready=false;
 			using (AndroidJavaClass javaclas = new AndroidJavaClass("com.mask.park.voice.unityinsertapp"))
 			{
-				Debug.Log(javaclas.CallStatic<bool>("installAPK",fielsanme));//调用全静态的对象
+				Debug.Log(javaclas.CallStatic<bool>("installAPK",apk_path));//调用全静态的对象
 			}
 			Destroy(this.gameObject);
 		}
     }
-	private bool instart_app=false;//开始安装APP.
+	private bool install_ready=false;//开始安装APP.
 	void call_all_data(string url)
 	{
 		switch(Application.platform) 
@@ -64,8 +64,8 @@ public class update_appdown : MonoBehaviour
 	void update_ver_data(string url)
 	{
 		Progressimage.gameObject.SetActive(true);//设置为等待数据下载按键
-		fielsanme=mainstart.PathForFile("newapk.apk", "downapk");
-		StartCoroutine(Downloadver(url, fielsanme));
+		apk_path=mainstart.PathForFile("newapk.apk", "downapk");
+		StartCoroutine(Downloadver(url, apk_path));
 	}
 
 
@@ -81,7 +81,7 @@ public class update_appdown : MonoBehaviour
 		{
 			System.IO.File.WriteAllBytes(localPath, downloadTexture.data);
 			Progressimage.gameObject.SetActive(false);//设置为等待数据下载按键
-			instart_app =true;
+			install_ready =true;
 		}
 		webreq = null;
 		webRequest.Dispose();
