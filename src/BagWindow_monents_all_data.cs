@@ -22,8 +22,7 @@ public class BagWindow_monents_all_data : MonoBehaviour
     private void start_two_page() {
         if (mainstart.monents_all_data_one.Count > 0)
         {
-            ConfigGoods cdan = mainstart.monents_all_data_one[0];
-            InitSellCellDataEvent(transform, cdan);
+            InitSellCellDataEvent(transform, mainstart.monents_all_data_one[0]);
             load_start = true;
         }
         else
@@ -118,7 +117,7 @@ public class BagWindow_monents_all_data : MonoBehaviour
         Text TextTime = tran.Find("Time").GetComponent<Text>();
         Text TextTime_body = FindGameObject.FindChild(tran, "body").GetComponent<Text>();
         Text order_id = FindGameObject.FindChild(tran, "order_id").GetComponent<Text>();
-        RawImage RawImage = FindGameObject.FindChild(tran, "Raw_img").GetComponent<RawImage>();
+        RawImage raw_img = FindGameObject.FindChild(tran, "Raw_img").GetComponent<RawImage>();
         RawImage user_pic = FindGameObject.FindChild(tran, "RawImage_user_pic").GetComponent<RawImage>();
 
         Button user_pic_button = user_pic.GetComponent<Button>();
@@ -134,7 +133,7 @@ public class BagWindow_monents_all_data : MonoBehaviour
         love.onClick.RemoveAllListeners();
 
         user_pic.texture = cfGoods.send_accpet_pic;
-        RawImage.texture = cfGoods.sp;
+        raw_img.texture = cfGoods.sp;
         order_id.text = cfGoods.id.ToString();
         TextTime_body.text = cfGoods.name;
 

@@ -305,7 +305,6 @@ public class RZ : MonoBehaviour {
         HttpHelper.Request (this, web_api.audi_love_identity, HttpHelper.MethodType.POST, mainstart.sign_data_ret.authentication_show (),
             (object value) => {
                 return_all_data aa = (return_all_data) JsonConvert.DeserializeObject (value.ToString (), typeof (return_all_data));
-                Text text_RZ_RZ = RZ_love_btn.transform.Find ("Text").GetComponent<Text> ();
 
                 if (aa.code == 200) {
 

@@ -164,39 +164,39 @@ public class Task_day : MonoBehaviour {
                     RightBtn_mess.onClick.AddListener(jump_hot);
                 }
 
-                int reward4 = result.data[1].reward;
-                int get_reward4 = result.data[1].get_reward;
-                if (reward4 == 1) {
-                    if (get_reward4 == 0) {
+                int reward_2 = result.data[1].reward;
+                int get_reward_2 = result.data[1].get_reward;
+                if (reward_2 == 1) {
+                    if (get_reward_2 == 0) {
                         RightBtn_void.onClick.RemoveAllListeners();
                         RightBtn_void.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/get");
                         RightBtn_void.onClick.AddListener(() => {
                             RightBtn_void_fun(20, result.data[1].goods_number, result.data[1].task_name);
                         });
-                    } else if (get_reward4 == 1) {
+                    } else if (get_reward_2 == 1) {
                         RightBtn_void.onClick.RemoveAllListeners();
                         RightBtn_void.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/geted");
                     }
-                } else if (reward4 == 0) {
+                } else if (reward_2 == 0) {
                     RightBtn_void.onClick.RemoveAllListeners();
                     RightBtn_void.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/noget");
                     RightBtn_void.onClick.AddListener(jump_hot);
                 }
 
-                int reward5 = result.data[2].reward;
-                int get_reward5 = result.data[2].get_reward;
-                if (reward5 == 1) {
-                    if (get_reward5 == 0) {
+                int reward_3 = result.data[2].reward;
+                int get_reward_3 = result.data[2].get_reward;
+                if (reward_3 == 1) {
+                    if (get_reward_3 == 0) {
                         RightBtn_video.onClick.RemoveAllListeners();
                         RightBtn_video.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/get");
                         RightBtn_video.onClick.AddListener(() => {
                             RightBtn_video_fun(21, result.data[2].goods_number, result.data[2].task_name);
                         });
-                    } else if (get_reward5 == 1) {
+                    } else if (get_reward_3 == 1) {
                         RightBtn_video.onClick.RemoveAllListeners();
                         RightBtn_video.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/geted");
                     }
-                } else if (reward5 == 0) {
+                } else if (reward_3 == 0) {
                     RightBtn_video.onClick.RemoveAllListeners();
                     RightBtn_video.GetComponent<Image>().sprite = Resources.Load<Sprite>("Images/Centre/noget");
                     RightBtn_video.onClick.AddListener(jump_hot);
