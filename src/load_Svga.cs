@@ -16,7 +16,7 @@ public class load_Svga : MonoBehaviour
   
     }
     /// <summary>
-    /// When playback ends, the callback clears play_svag_bit and destroys this object, so each
+    /// When playback ends, the callback clears play_svga_bit and destroys this object, so each
     /// instance plays at most one effect.
     /// </summary>
     public void play_svga(byte[] data)
@@ -27,7 +27,7 @@ public class load_Svga : MonoBehaviour
             Player.Play(1, () =>
             {
                 data = null;
-                mainstart.play_svag_bit = 0;
+                mainstart.play_svga_bit = 0;
                 Destroy(this.gameObject);
 
             }

@@ -152,7 +152,7 @@ public class mainstart
     public static float play_music_soumd_number;
     public static float play_music_time;
     public static float play_music_time_number;
-    public static int play_svag_bit;
+    public static int play_svga_bit;
     public static int run_system_platform;  //0 安卓 1 苹果 2 其他
 
     // 文字

@@ -25,7 +25,7 @@ public class GiftEffectTests : SceneTest
         Until(() => mainstart.play_face_gift_temp.Count == 2);
         Assert.Equal(new[] { 7, 8 }, mainstart.play_face_gift_temp.ConvertAll(g => g.files_id));
 
-        mainstart.play_svag_bit = 1;
+        mainstart.play_svga_bit = 1;
         var go = Obj("svga");
         var effect = go.AddComponent<load_Svga>();
         effect.Player = go.AddComponent<SvgaPlayer>();
@@ -33,7 +33,7 @@ public class GiftEffectTests : SceneTest
         EngineHost.Frame();
         Assert.False(player.IsPlaying);
         Assert.Equal(new FileInfo(Path.Combine(System.AppContext.BaseDirectory, "data", "files", "gift1.svga")).Length, player.LoadedBytes);
-        Assert.Equal(0, mainstart.play_svag_bit);
+        Assert.Equal(0, mainstart.play_svga_bit);
         Assert.True(effect == null);
         EngineHost.Frames(2);
         Assert.Equal(8, Assert.Single(mainstart.play_face_gift_temp).files_id);
