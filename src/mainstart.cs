@@ -198,7 +198,7 @@ public class mainstart
     /// </summary>
     public static DateTime ToDateTime(string timeStamp)
     {
-        return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(Convert.ToInt64(timeStamp)).ToLocalTime();
+        return DateTime.UnixEpoch.AddSeconds(Convert.ToInt64(timeStamp)).ToLocalTime();
     }
 
     /// <summary>
@@ -206,7 +206,7 @@ public class mainstart
     /// </summary>
     public static long ConvertDateTimeToInt(DateTime time)
     {
-        return (long)(time.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+        return (long)(time.ToUniversalTime() - DateTime.UnixEpoch).TotalSeconds;
     }
 
     /// <summary>
