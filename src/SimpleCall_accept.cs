@@ -140,9 +140,9 @@ public class SimpleCall_accept : MonoBehaviour
                     dt_start = System.DateTime.Now;
                     // Keep-alive passes "2" as the second argument, where the accept message
                     // passes "0".
-                    string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "2", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
+                    string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "2", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
                     // Recipient key is own id, "-", peer id. For example, 12 and 34 give "12-34".
-                    Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                    Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
                     mainstart.show_return_code_run = true;
                     mainstart.show_return_code_time_run = System.DateTime.Now;// 给发送数据加个延迟
                 }
@@ -227,13 +227,13 @@ public class SimpleCall_accept : MonoBehaviour
             // call_accpet_work_v.
             if (Jump_date_all.Instance_data.call_accpet_work_v == true)
             {
-                string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
-                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
+                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
             }
             else
             {
-                string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
-                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
+                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
             }
 
             // The timer restarts here, so the first keep-alive comes 40 seconds after acceptance.

@@ -145,8 +145,8 @@ public class SimpleCall_accept_play : MonoBehaviour
                 if ((System.DateTime.Now - dt_start).TotalSeconds >= 30)
                 {
                     dt_start = System.DateTime.Now;
-                    string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "2", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
-                    Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                    string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "2", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
+                    Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
                     mainstart.show_return_code_run = true;
                     mainstart.show_return_code_time_run = System.DateTime.Now;// 给发送数据加个延迟
                 }
@@ -229,13 +229,13 @@ public class SimpleCall_accept_play : MonoBehaviour
             // call_accpet_work_v.
             if (Jump_date_all.Instance_data.call_accpet_work_v == true)
             {
-                string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
-                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
+                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
             }
             else
             {
-                string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
-                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", true);
+                Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
             }
 
             // The timer restarts here, so the first keep-alive comes 30 seconds after acceptance.

@@ -163,8 +163,8 @@ public class SimpleCall_send : MonoBehaviour
                 if ((System.DateTime.Now - dt_start).TotalSeconds >= 40)
                 {
                     dt_start = System.DateTime.Now;
-                    string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "2", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
-                    Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+                    string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "2", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
+                    Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
                     mainstart.show_return_code_run = true;
                     mainstart.show_return_code_time_run = System.DateTime.Now;// 给发送数据加个延迟
                 }
@@ -244,8 +244,8 @@ public class SimpleCall_send : MonoBehaviour
 
             // The last argument is always false here. The accept side chooses it from
             // call_accpet_work_v.
-            string ArrayKey = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
-            Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", ArrayKey);
+            string json = mainstart.show_call_data_json(Jump_date_all.Instance_data.user_id_call, "0", Jump_date_all.Instance_data.call_sock_sessionid, "2", false);
+            Jump_date_all.Instance_data.Send_Message(user_data.userid.ToString() + "-" + Jump_date_all.Instance_data.user_id_call, "M76", json);
 
 
             // The timer restarts here, so the first keep-alive comes 40 seconds after acceptance.
