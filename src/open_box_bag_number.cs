@@ -75,7 +75,7 @@ public class open_box_bag_number : MonoBehaviour
     void onnumber_fun()
     {
         // Shows what would remain, e.g. 5 held with 2 chosen shows ×3.
-        number.text = "×" + (mainstart.send_one_box_fire[0].number - slider.value); ;
+        number.text = "×" + (mainstart.send_one_box_fire[0].number - slider.value);
         yuaang_number.text = slider.value.ToString();
 
     }

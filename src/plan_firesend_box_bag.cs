@@ -84,7 +84,7 @@ public class plan_firesend_box_bag : MonoBehaviour
     {
         // Here the remaining count goes to yuaang_number and the chosen count to number, the
         // reverse of the open dialog.
-        yuaang_number.text = "×" + (mainstart.send_one_box_fire[0].number - slider.value); ;
+        yuaang_number.text = "×" + (mainstart.send_one_box_fire[0].number - slider.value);
         number.text = slider.value.ToString();
 
     }

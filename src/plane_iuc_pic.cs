@@ -61,9 +61,9 @@ public class plane_iuc_pic : MonoBehaviour
                     one.transform.Find("RawImage_icon").GetComponent<RawImage>().texture = tex;
 
                     Button imgbj = one.transform.Find("RawImage_icon").GetComponent<Button>();
-                    var pic_index = mainstart.showboxdata.data[index].box_items_pic;
+                    var pic_url = mainstart.showboxdata.data[index].box_items_pic;
                     imgbj.onClick.AddListener(() => {
-                        show_big_pic(pic_index);
+                        show_big_pic(pic_url);
                     });
 
                     one.name = "0";
